@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using static AppModule;
+using static Parcels.classes.AppModule;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using ClsSQLiteDB;

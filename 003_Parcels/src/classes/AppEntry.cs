@@ -163,9 +163,9 @@ namespace Parcels.classes
 
             // Checks run in this order: file exists, IsValid, product code, basic subproduct. Any
             // failure returns before CurrentLicense is assigned.
-            DraneVik objLic = new DraneVik();
+            DraneVik.DraneVik objLic = new DraneVik.DraneVik();
             objLic.FromFile(licPath);
-            if (!objLic.IsValid(ref resultado))
+            if (!objLic.IsValid(out resultado))
             {
                 // resultado is set by IsValid and is itself passed through Translate, using its
                 // own text as the fallback.

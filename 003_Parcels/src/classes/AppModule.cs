@@ -72,7 +72,7 @@ namespace Parcels.classes
         /// <summary>
         /// Stays null until VerifyLicense succeeds.
         /// </summary>
-        public static DraneVik CurrentLicense = null;
+        public static DraneVik.DraneVik CurrentLicense = null;
 
         public static SQLite db = new SQLite();
 

@@ -6,7 +6,7 @@ namespace Parcels.classes
     /// Application-wide options: helper layer names with their ACI colours, the language file name
     /// and the list of project types.
     /// </summary>
-    public class Settings
+    public partial class Settings
     {
         public Settings() { }
         public string RemarkLayer { get; set; } = "PRC_REMARKS";

@@ -6,16 +6,8 @@ namespace Parcels.classes
     //Clase Config
     [ComVisible(true)]
     [ClassInterface(ClassInterfaceType.AutoDual)]
-    public class Settings
+    public partial class Settings
     {
-        /// <summary>
-        /// Parameterless constructor used by JsonConvert when reading the settings file and by the
-        /// default-settings path.
-        /// </summary>
-        public Settings()
-        {
-        }
-
         /// <summary>
         /// Generador para cargar una nueva configuración con los valores predeterminados
         /// </summary>
@@ -67,9 +59,6 @@ namespace Parcels.classes
 
         //Base de datos de líneas
         public string DBFile { get; set; }
-        //Archivo de traducciones seleccionado
-        public string FileLanguage { get; set; }
-
         //Lista de layers a buscar el campo BLOCKNAME
         public string LayersToProcess { get; set; }
 
@@ -81,37 +70,8 @@ namespace Parcels.classes
         //Almacena el color de las etiquetas de la geometría original
         public short ACIOriginalLabelsColor { get; set; }
 
-        //Color de la capa REMARK
-        public short ACIRemarkColor { get; set; }
-
-        //Color de la capa INTERFERENCES
-        public short ACIInterferencesColor { get; set; }
-
-        //Color de la capa temporal
-        public short ACITempLayerColor { get; set; }
-
-        //Capa de remark
-        public string RemarkLayer { get; set; }
-
-        //Capa final interferencias
-        public string InterferencesLayer { get; set; }
-
-        //Capa temporal
-        public string TempLayer { get; set; }
-
         public string TransFile { get; set; }
 
         #endregion
-
-        /// <summary>
-        /// Con esta función se podrían agregar nuevos tipos de atributos
-        /// En caso de que el programa los solicitara, si no se agregan
-        /// el programa solo va a traer por defecto: TERRITORY
-        /// </summary>
-        /// <param name="NewProjectType"></param>
-        public void AddProjectType(string NewProjectType)
-        {
-
-        }
     }
 }

@@ -744,7 +744,7 @@ namespace Parcels.controls
             {
                 while (true)
                 {
-                    object oRes = AcFunctions.GetPointObj(AppModule.Translate("SET_POSITION_FOR_LABEL", "Set position for label into the polygon"));
+                    object oRes = AcFunctions.GetPointObj(AppModule.Translate("SET_POSITION_FOR_LABEL", "Set position for label into the polygon"), false, false, new Point3d());
                     if (oRes is null)
                         return null;
                     Point3d Pts = (Point3d)oRes;

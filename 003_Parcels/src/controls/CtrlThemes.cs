@@ -1254,7 +1254,7 @@ namespace Parcels.controls
                     if (curTheme.GeomType == 1 || curTheme.GeomType == 2)
                     {
                         //Select for new geometry
-                        newObjId = AcFunctions.GetEntity(AppModule.Translate("SELECT_NEW_GEOMETRY", "Select new geometry for the element"));
+                        newObjId = AcFunctions.GetEntity(AppModule.Translate("SELECT_NEW_GEOMETRY", "Select new geometry for the element"), "");
                         if (newObjId != ObjectId.Null)
                         {
                             AcEntity obj = AcFunctions.GetEntityFromObjectId(newObjId);
