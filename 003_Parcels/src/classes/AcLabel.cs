@@ -59,7 +59,7 @@ namespace Parcels.classes
             // Filtra los textos que están dentro de la polylínea
             foreach (AcEntity text in Texts)
             {
-                if (AcFunctions.TextInPline(PlineId, text.ObjectId))
+                if (text.GeomType == 8 ? AcFunctions.MTextInPline(PlineId, text.ObjectId) : AcFunctions.TextInPline(PlineId, text.ObjectId))
                 {
                     ids.Add(text.ObjectId);
                     texts.Add(text);

@@ -20,7 +20,8 @@ namespace Parcels.classes
         /// <summary>
         /// The order matters: settings first, because the translations path comes from
         /// AppSettings.FileLanguage. Translations come before the licence check, because its
-        /// messages go through Translate. If settings or translations fail, nothing further runs.
+        /// messages go through Translate. If settings or translations fail, nothing further runs
+        /// and AppIsReady is cleared.
         /// </summary>
         public void Initialize()
         {
@@ -57,7 +58,9 @@ namespace Parcels.classes
                         AcFunctions.PrompMsg(AppModule.Translate("PARCELS_READY", "Parcels loaded successfully."), true, false);
                     }
                 }
+                else AppModule.AppIsReady = false;
             }
+            else AppModule.AppIsReady = false;
         }
 
         public void Terminate()

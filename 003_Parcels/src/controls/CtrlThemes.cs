@@ -2265,6 +2265,8 @@ namespace Parcels.controls
                     // the containment test below uses that entity's InsertionPoint.
                     AcEntity tmpGeom = AcFunctions.GetEntityFromObjectId(plId);
                     Point3d pMin = tmpGeom.InsertionPoint;
+                    tmpGeom.Vertex = new List<Point3d> { pMin };
+                    tmpGeom.Bulges = new List<double> { 0 };
                     int lnId = Convert.ToInt32(row.Cells["GEOM_ID"].Value);
                     string lnLabel = row.Cells["LABEL_STRING"].Value.ToString();
                     int lnType = Convert.ToInt16(row.Cells["GEOM_TYPE"].Value);
@@ -2289,7 +2291,7 @@ namespace Parcels.controls
                                 double labelY = tmpGeom.LabelPoint.Y;
                                 double labelZ = tmpGeom.LabelPoint.Z;
                                 // A point result has no area, perimeter or length, so zeros are
-                                // stored. The vertex list of the drawn entity is copied below.
+                                // stored. The point is copied below as the result's only vertex.
                                 double labelArea = 0;
                                 double labelPerimeter = 0;
                                 double labelLenght = 0;
@@ -2683,9 +2685,9 @@ namespace Parcels.controls
 
             string strError = string.Empty;
             string txt = DtThemeResults.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-            // The row is matched by RESULT_TH_GEOM_ID for the UPDATE below.
-            string plyId = DtThemeResults.Rows[e.RowIndex].Cells["RESULT_TH_GEOM_ID"].Value.ToString();
-            string strSql = "UPDATE RESULTS_GEOMETRY SET LABEL_STRING = '" + txt.Replace("'", "''") + "' WHERE TH_GEOM_ID = " + plyId;
+            // The row is matched by RESULT_ID for the UPDATE below.
+            string plyId = DtThemeResults.Rows[e.RowIndex].Cells["RESULT_ID"].Value.ToString();
+            string strSql = "UPDATE RESULTS_GEOMETRY SET LABEL_STRING = '" + txt.Replace("'", "''") + "' WHERE RESULT_ID = " + plyId;
 
             bool opResult = AppModule.db.ExecuteSQL(strSql, ref strError);
 

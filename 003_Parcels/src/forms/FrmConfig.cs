@@ -39,7 +39,7 @@ namespace Parcels.forms
             string search = AppModule.AppPath(true) + @"languages"; //Nombre del directorio sobre el cual se buscara
             string pattern = "*.trn";
             // Throws if the languages folder does not exist.
-            string[] files = Directory.GetFiles(search, pattern);
+            string[] files = Directory.GetFiles(search.Replace('\\', '/'), pattern);
 
             foreach (string file in files)
             {

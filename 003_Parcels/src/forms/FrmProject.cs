@@ -127,9 +127,8 @@ namespace Parcels.forms
             }
             AProject.Author = TxtAuthor.Text.Trim();
             AProject.City = TxtCity.Text.Trim();
-            // Convert.ToInt32 throws on empty or non-digit text, or on a value beyond Int32; the
-            // key handler only filters key presses.
-            AProject.ScaleFactor = Convert.ToInt32(TxtScaleFactor.Text.Trim());
+            // Convert.ToDouble throws on empty text; the key handler only filters key presses.
+            AProject.ScaleFactor = Convert.ToDouble(TxtScaleFactor.Text.Trim());
             AProject.Description = TxtDescription.Text.Trim();
             AProject.ProjectName = TxtProjectName.Text.Trim();
             // The cast holds because the check above lets only indexes past the placeholder
