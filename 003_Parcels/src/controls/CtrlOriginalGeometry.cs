@@ -20,8 +20,8 @@ namespace Parcels.controls
         /// </summary>
         bool Loading = false;
         /// <summary>
-        /// Label of the row last entered. CellEndEdit puts it back into the cell when the database
-        /// update fails.
+        /// Label of the row last entered, or last stored by CellEndEdit. CellEndEdit puts it back
+        /// into the cell when the label is refused or the database update fails.
         /// </summary>
         string OldLabel = "";
 
@@ -1384,9 +1384,10 @@ namespace Parcels.controls
             try
             {
                 AppModule.PrepareLayers();
-                // InterferencesLayer is cleared first, so repeated clicks do not pile up copies.
-                // This also removes intersection outlines left by GetInterferences.
+                // InterferencesLayer and TempLayer are cleared first, so repeated clicks do not pile
+                // up copies. This also removes intersection outlines left by GetInterferences.
                 AcFunctions.ResetLayer(AppModule.AppSettings.InterferencesLayer);
+                AcFunctions.ResetLayer(AppModule.AppSettings.TempLayer);
 
                 for (int i = 0; i < LstErrorsDetected.Items.Count; i++)
                 {
@@ -1403,7 +1404,7 @@ namespace Parcels.controls
                         string layerN = AppModule.AppSettings.TempLayer;
                         if (geomError.ErrType == 1)
                             layerN = AppModule.AppSettings.InterferencesLayer;
-                        ObjectId IdPline = AcFunctions.AddPolyline(pts, ptsBulge, true, true, AppModule.AppSettings.InterferencesLayer);
+                        ObjectId IdPline = AcFunctions.AddPolyline(pts, ptsBulge, true, true, layerN);
 
                         if (IdPline != ObjectId.Null)
                         {
@@ -1606,16 +1607,18 @@ namespace Parcels.controls
 
             int Records = 0;
             string sErro = "";
-            // A label already stored for any polygon is refused before the UPDATE runs.
+            // A changed label already stored for any polygon is refused before the UPDATE runs,
+            // and the cell gets its label back.
             string SqlText = "SELECT * FROM ORIGINAL_POLYGONS WHERE LABEL_STRING = '" + NewLabel.Replace("'", "''") + "'";
             AppModule.db.GetReader(SqlText, ref Records, ref sErro);
             if (Records == -1)
             {
                 AcFunctions.PrompMsg("Error: " + sErro, false, false);
             }
-            else if (Records > 0)
+            else if (Records > 0 && NewLabel != OldLabel)
             {
                 AcFunctions.PrompMsg(AppModule.Translate("LABEL_EXIST_IN_SYSTEM", "The tag already exists in the system"));
+                DtPolygons.Rows[e.RowIndex].Cells["LABEL_STRING"].Value = OldLabel;
                 return;
             }
 
@@ -1629,6 +1632,7 @@ namespace Parcels.controls
             }
             else
             {
+                OldLabel = NewLabel;
                 lblMsg.Text = AppModule.Translate("POLYGON_DATA_UPDATED", "Poligon data updated");
             }
         }
