@@ -21,6 +21,8 @@ namespace Parcels.Tests
         private static Form host;
         private static readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
         private static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+        // What an answer (the handlers it clicks) threw: its form is closed, Run rethrows it.
+        private static Exception thrown;
 
         /// <summary>Caption (and text, for message boxes) of each modal form closed without an answer.</summary>
         public static readonly List<string> Unanswered = new List<string>();
@@ -34,8 +36,10 @@ namespace Parcels.Tests
             {
                 answers.Clear();
                 Unanswered.Clear();
+                thrown = null;
                 try { body(); }
                 catch (Exception ex) { error = ex; }
+                error = error ?? thrown;
             }));
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
@@ -73,8 +77,10 @@ namespace Parcels.Tests
             Form f = open.LastOrDefault(x => !seen.ContainsKey(x));
             if (f == null) return;
             seen[f] = DateTime.Now;
-            if (answers.Count > 0) answers.Dequeue()(f);
-            else Close(f, "");
+            if (answers.Count == 0) Close(f, "");
+            else
+                try { answers.Dequeue()(f); }
+                catch (Exception ex) { thrown = thrown ?? ex; Close(f, "threw " + ex.Message); }
         }
 
         private static void Close(Form f, string why)
