@@ -29,7 +29,7 @@ namespace Bricscad.ApplicationServices
         /// <summary>Opens a DXF drawing.</summary>
         public Document Open(string fileName)
         {
-            if (!File.Exists(fileName)) throw new Teigha.Runtime.Exception("eFileNotFound");
+            if (!File.Exists(fileName)) throw new Teigha.Runtime.Exception("file not found");
             var db = new Database();
             db.DxfIn(fileName, null);
             return Activate(new Document(db, fileName));

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host program (not a CAD system): colours by AutoCAD Color Index (ACI)
+// Stand-in for the CAD host program (not a CAD system): colours by colour index (ACI)
 // with the ACI-to-RGB table, and transparency.
 using System;
 
@@ -19,7 +19,7 @@ namespace Teigha.Colors
         public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex)
         {
             if (colorIndex < 0 || colorIndex > 256)
-                throw new Teigha.Runtime.Exception("eInvalidIndex");
+                throw new Teigha.Runtime.Exception("invalid index");
             return new Color(colorIndex);
         }
 

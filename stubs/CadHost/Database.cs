@@ -53,7 +53,7 @@ namespace Teigha.DatabaseServices
         public DBObject GetObject(OpenMode mode, bool openErased, bool forceOpenOnLockedLayer)
         {
             Transaction tr = _db?.TransactionManager.Top;
-            if (tr == null) throw new Teigha.Runtime.Exception(_db == null ? "eNullObjectId" : "eNoActiveTransactions");
+            if (tr == null) throw new Teigha.Runtime.Exception(_db == null ? "null object id" : "no active transaction");
             return tr.GetObject(this, mode, openErased, forceOpenOnLockedLayer);
         }
 
@@ -199,7 +199,7 @@ namespace Teigha.DatabaseServices
             set
             {
                 if (!(value.Target is LayerTableRecord) || value._db != this)
-                    throw new Teigha.Runtime.Exception("eInvalidInput");
+                    throw new Teigha.Runtime.Exception("invalid input");
                 _clayer = value;
             }
         }
@@ -233,7 +233,7 @@ namespace Teigha.DatabaseServices
         /// <summary>Puts a new object in the database under owner; the top transaction undoes it on abort.</summary>
         internal ObjectId Add(DBObject obj, ObjectId owner, long wantedHandle = 0)
         {
-            if (obj._db != null) throw new Teigha.Runtime.Exception("eAlreadyInDb");
+            if (obj._db != null) throw new Teigha.Runtime.Exception("already in a drawing");
             long h = wantedHandle > 0 && !_objects.ContainsKey(wantedHandle) ? wantedHandle : _nextHandle;
             _nextHandle = Math.Max(_nextHandle, h + 1);
             obj._db = this;
@@ -320,15 +320,15 @@ namespace Teigha.DatabaseServices
 
         public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased, bool forceOpenOnLockedLayer)
         {
-            if (_ended) throw new Teigha.Runtime.Exception("eNotTopTransaction");
-            if (id._db == null) throw new Teigha.Runtime.Exception("eNullObjectId");
+            if (_ended) throw new Teigha.Runtime.Exception("transaction ended");
+            if (id._db == null) throw new Teigha.Runtime.Exception("null object id");
             DBObject obj = id.Target;
-            if (obj == null) throw new Teigha.Runtime.Exception("ePermanentlyErased");
-            if (obj.IsErased && !openErased) throw new Teigha.Runtime.Exception("eWasErased");
+            if (obj == null) throw new Teigha.Runtime.Exception("object not found");
+            if (obj.IsErased && !openErased) throw new Teigha.Runtime.Exception("object was erased");
             if (mode == OpenMode.ForWrite)
             {
                 if (!forceOpenOnLockedLayer && obj is Entity ent && ent.IsOnLockedLayer)
-                    throw new Teigha.Runtime.Exception("eOnLockedLayer");
+                    throw new Teigha.Runtime.Exception("on a locked layer");
                 NoteWrite(obj);
             }
             return obj;
@@ -336,7 +336,7 @@ namespace Teigha.DatabaseServices
 
         public void AddNewlyCreatedDBObject(DBObject obj, bool add)
         {
-            if (obj._db == null) throw new Teigha.Runtime.Exception("eNotInDatabase");
+            if (obj._db == null) throw new Teigha.Runtime.Exception("not in a drawing");
             if (add) NoteAppended(obj);
         }
 
@@ -372,7 +372,7 @@ namespace Teigha.DatabaseServices
         /// <summary>Ends this transaction; any inner one left open is aborted first.</summary>
         private void End()
         {
-            if (_ended) throw new Teigha.Runtime.Exception("eNoActiveTransactions");
+            if (_ended) throw new Teigha.Runtime.Exception("no active transaction");
             List<Transaction> stack = _db.TransactionManager.Stack;
             while (stack.Count > 0 && stack[stack.Count - 1] != this)
                 stack[stack.Count - 1].Abort();
@@ -470,7 +470,7 @@ namespace Teigha.DatabaseServices
 
         public void Erase(bool erasing)
         {
-            if (_db == null) throw new Teigha.Runtime.Exception("eNotInDatabase");
+            if (_db == null) throw new Teigha.Runtime.Exception("not in a drawing");
             if (erasing && !_erased) CheckErase();
             _db.NoteWrite(this);
             _erased = erasing;
@@ -502,14 +502,14 @@ namespace Teigha.DatabaseServices
                     if (tv.TypeCode == (short)DxfCode.ExtendedDataRegAppName)
                         groups.Add(new KeyValuePair<string, List<TypedValue>>(Convert.ToString(tv.Value), new List<TypedValue>()));
                     else if (groups.Count == 0)
-                        throw new Teigha.Runtime.Exception("eBadDxfSequence");
+                        throw new Teigha.Runtime.Exception("bad DXF sequence");
                     else
                         groups[groups.Count - 1].Value.Add(tv);
                 }
                 Database db = _db ?? Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.Database;
                 foreach (var g in groups)
                     if (db != null && db.FindRecord(db.RegAppTableId, g.Key) == null)
-                        throw new Teigha.Runtime.Exception("eRegappIdNotFound");
+                        throw new Teigha.Runtime.Exception("application not registered");
                 _db?.NoteWrite(this);
                 var xdata = new Dictionary<string, List<TypedValue>>(_xdata, StringComparer.OrdinalIgnoreCase);
                 foreach (var g in groups)

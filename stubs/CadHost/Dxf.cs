@@ -19,13 +19,13 @@ namespace Teigha.DatabaseServices
         /// <summary>Reads the drawing's layers and entities into this database (model or paper space).</summary>
         public void DxfIn(string fileName, string logFileName)
         {
-            if (!File.Exists(fileName)) throw new Teigha.Runtime.Exception("eFileNotFound");
+            if (!File.Exists(fileName)) throw new Teigha.Runtime.Exception("file not found");
             string[] lines = File.ReadAllLines(fileName);
             var pairs = new List<KeyValuePair<int, string>>();
             for (int i = 0; i + 1 < lines.Length; i += 2)
             {
                 if (!int.TryParse(lines[i].Trim(), NumberStyles.Integer, Inv, out int code))
-                    throw new Teigha.Runtime.Exception("eDwgObjectImproperlyRead");
+                    throw new Teigha.Runtime.Exception("bad DXF group code");
                 pairs.Add(new KeyValuePair<int, string>(code, lines[i + 1].TrimEnd('\r')));
             }
 

@@ -358,7 +358,7 @@ namespace Bricscad.EditorInput
 
         public void AddAllowedClass(Type type, bool exactMatch)
         {
-            if (RejectMessage == null) throw new Teigha.Runtime.Exception("eNotApplicable");
+            if (RejectMessage == null) throw new Teigha.Runtime.Exception("not applicable to this entity");
             Allowed.Add(new KeyValuePair<Type, bool>(type, exactMatch));
         }
     }

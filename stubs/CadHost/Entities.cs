@@ -104,13 +104,13 @@ namespace Teigha.DatabaseServices
                 Database db = ContextDb;
                 string name = value;
                 if (db != null)
-                    name = (db.FindRecord(db.LayerTableId, value ?? "") ?? throw new Teigha.Runtime.Exception("eKeyNotFound")).Name;
+                    name = (db.FindRecord(db.LayerTableId, value ?? "") ?? throw new Teigha.Runtime.Exception("key not found")).Name;
                 Write();
                 _layer = name;
             }
         }
 
-        public Color Color { get => _color; set { Write(); _color = value ?? throw new Teigha.Runtime.Exception("eNullPtr"); } }
+        public Color Color { get => _color; set { Write(); _color = value ?? throw new Teigha.Runtime.Exception("null argument"); } }
         public string Linetype { get => _linetype; set { Write(); _linetype = value; } }
         public LineWeight LineWeight { get => _lineWeight; set { Write(); _lineWeight = value; } }
         public Transparency Transparency { get => _transparency; set { Write(); _transparency = value; } }
@@ -146,7 +146,7 @@ namespace Teigha.DatabaseServices
         public virtual Matrix3d Ecs => Matrix3d.Identity;
 
         /// <summary>World box; an entity without extents throws.</summary>
-        public virtual Extents3d GeometricExtents => Host.Extents(this) ?? throw new Teigha.Runtime.Exception("eInvalidExtents");
+        public virtual Extents3d GeometricExtents => Host.Extents(this) ?? throw new Teigha.Runtime.Exception("no extents");
         /// <summary>World box, or null when the entity has none.</summary>
         public virtual Extents3d? Bounds => Host.Extents(this);
 
@@ -162,8 +162,8 @@ namespace Teigha.DatabaseServices
 
     public abstract class Curve : Entity
     {
-        public virtual Point3d StartPoint => throw new Teigha.Runtime.Exception("eNotApplicable");
-        public virtual Point3d EndPoint => throw new Teigha.Runtime.Exception("eNotApplicable");
+        public virtual Point3d StartPoint => throw new Teigha.Runtime.Exception("not applicable to this entity");
+        public virtual Point3d EndPoint => throw new Teigha.Runtime.Exception("not applicable to this entity");
         public bool Closed => IsClosed;
         internal virtual bool IsClosed => false;
         public virtual double Area => Host.Area(this);
@@ -206,7 +206,7 @@ namespace Teigha.DatabaseServices
 
         private void Check(int index)
         {
-            if (index < 0 || index >= _points.Count) throw new Teigha.Runtime.Exception("eInvalidIndex");
+            if (index < 0 || index >= _points.Count) throw new Teigha.Runtime.Exception("invalid index");
         }
 
         public Point2d GetPoint2dAt(int index) { Check(index); return _points[index]; }
@@ -228,7 +228,7 @@ namespace Teigha.DatabaseServices
 
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
         {
-            if (index < 0 || index > _points.Count) throw new Teigha.Runtime.Exception("eInvalidIndex");
+            if (index < 0 || index > _points.Count) throw new Teigha.Runtime.Exception("invalid index");
             Write();
             _points.Insert(index, pt);
             _bulges.Insert(index, bulge);
@@ -243,10 +243,10 @@ namespace Teigha.DatabaseServices
         public override Matrix3d Ecs => Matrix3d.PlaneToWorld(_normal);
 
         public override Point3d StartPoint =>
-            _points.Count > 0 ? GetPoint3dAt(0) : throw new Teigha.Runtime.Exception("eDegenerateGeometry");
+            _points.Count > 0 ? GetPoint3dAt(0) : throw new Teigha.Runtime.Exception("degenerate geometry");
 
         public override Point3d EndPoint => _closed ? StartPoint : _points.Count > 0
-            ? GetPoint3dAt(_points.Count - 1) : throw new Teigha.Runtime.Exception("eDegenerateGeometry");
+            ? GetPoint3dAt(_points.Count - 1) : throw new Teigha.Runtime.Exception("degenerate geometry");
 
         public double Length => Host.Length(this);
         public SegmentType GetSegmentType(int index) => Host.GetSegmentType(this, index);
@@ -511,7 +511,7 @@ namespace Teigha.DatabaseServices
 
         public void SetPointAt(short index, Point3d value)
         {
-            if (index < 0 || index > 3) throw new Teigha.Runtime.Exception("eInvalidIndex");
+            if (index < 0 || index > 3) throw new Teigha.Runtime.Exception("invalid index");
             Write();
             _points[index] = value;
         }

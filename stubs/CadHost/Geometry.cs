@@ -196,7 +196,7 @@ namespace Teigha.Geometry
                 int piv = col;
                 for (int r = col + 1; r < 4; r++)
                     if (Math.Abs(a[r, col]) > Math.Abs(a[piv, col])) piv = r;
-                if (Math.Abs(a[piv, col]) < 1e-300) throw new Teigha.Runtime.Exception("eSingularMatrix");
+                if (Math.Abs(a[piv, col]) < 1e-300) throw new Teigha.Runtime.Exception("singular matrix");
                 for (int c = 0; c < 8; c++) { double t = a[col, c]; a[col, c] = a[piv, c]; a[piv, c] = t; }
                 double p = a[col, col];
                 for (int c = 0; c < 8; c++) a[col, c] /= p;

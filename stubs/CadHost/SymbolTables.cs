@@ -25,13 +25,13 @@ namespace Teigha.DatabaseServices
         public bool Has(string name) => name != null && FindRecord(name) != null;
 
         public ObjectId this[string name] =>
-            (name == null ? null : FindRecord(name))?.ObjectId ?? throw new Teigha.Runtime.Exception("eKeyNotFound");
+            (name == null ? null : FindRecord(name))?.ObjectId ?? throw new Teigha.Runtime.Exception("key not found");
 
         public ObjectId Add(SymbolTableRecord record)
         {
-            if (_db == null) throw new Teigha.Runtime.Exception("eNotInDatabase");
-            if (string.IsNullOrWhiteSpace(record.Name)) throw new Teigha.Runtime.Exception("eInvalidInput");
-            if (Has(record.Name)) throw new Teigha.Runtime.Exception("eDuplicateRecordName");
+            if (_db == null) throw new Teigha.Runtime.Exception("not in a drawing");
+            if (string.IsNullOrWhiteSpace(record.Name)) throw new Teigha.Runtime.Exception("invalid input");
+            if (Has(record.Name)) throw new Teigha.Runtime.Exception("duplicate record name");
             _db.NoteWrite(this);
             ObjectId id = _db.Add(record, ObjectId);
             record.OnAdded();
@@ -75,7 +75,7 @@ namespace Teigha.DatabaseServices
         /// <summary>A record still in use (default, current or referenced) cannot be erased.</summary>
         internal override void CheckErase()
         {
-            if (_db.IsReferenced(this)) throw new Teigha.Runtime.Exception("eCannotBeErasedByCaller");
+            if (_db.IsReferenced(this)) throw new Teigha.Runtime.Exception("cannot be erased");
         }
     }
 
@@ -93,7 +93,7 @@ namespace Teigha.DatabaseServices
 
         public ObjectId AppendEntity(Entity entity)
         {
-            if (_db == null) throw new Teigha.Runtime.Exception("eNotInDatabase");
+            if (_db == null) throw new Teigha.Runtime.Exception("not in a drawing");
             return _db.Add(entity, ObjectId);
         }
 

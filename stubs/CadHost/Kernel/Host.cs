@@ -69,7 +69,7 @@ namespace CadHost.Kernel
                 case Circle c:
                     return new List<Prim> { Prim.Circle(P(c._center), c._radius) };
                 default:
-                    throw Err("eNotApplicable");
+                    throw Err("not applicable to this entity");
             }
         }
 
@@ -110,7 +110,7 @@ namespace CadHost.Kernel
                 case Line ln: return ln._start.DistanceTo(ln._end);
                 case Arc a: return a._radius * TotalAngle(a);
                 case Circle ci: return Prim.TwoPi * ci._radius;
-                default: throw Err("eNotApplicable");
+                default: throw Err("not applicable to this entity");
             }
         }
 
@@ -123,14 +123,14 @@ namespace CadHost.Kernel
                 case Line _: return 0;
                 case Arc a: return Geo.ArcSegmentArea(a._radius, TotalAngle(a));
                 case Circle ci: return Math.PI * ci._radius * ci._radius;
-                default: throw Err("eNotApplicable");
+                default: throw Err("not applicable to this entity");
             }
         }
 
         public static Point3d PointAtDist(Curve c, double dist)
         {
             double len = Length(c);
-            if (dist < -1e-9 * Math.Max(1, len) || dist > len * (1 + 1e-12) + 1e-9) throw Err("eInvalidInput");
+            if (dist < -1e-9 * Math.Max(1, len) || dist > len * (1 + 1e-12) + 1e-9) throw Err("invalid input");
             dist = Math.Max(0, Math.Min(len, dist));
             switch (c)
             {
@@ -143,7 +143,7 @@ namespace CadHost.Kernel
                     return OnCircle(a._center, a._normal, a._radius, a._startAngle + (a._radius > 0 ? dist / a._radius : 0));
                 case Circle ci:
                     return OnCircle(ci._center, ci._normal, ci._radius, ci._radius > 0 ? dist / ci._radius : 0);
-                default: throw Err("eNotApplicable");
+                default: throw Err("not applicable to this entity");
             }
         }
 
@@ -153,7 +153,7 @@ namespace CadHost.Kernel
             switch (c)
             {
                 case Polyline pl:
-                    if (!OcsPath(pl).PointAtParam(param, out P2 p)) throw Err("eInvalidInput");
+                    if (!OcsPath(pl).PointAtParam(param, out P2 p)) throw Err("invalid input");
                     return OcsToWorld(pl, p);
                 case Line ln:
                     return PointAtDist(ln, param);
@@ -161,7 +161,7 @@ namespace CadHost.Kernel
                     return OnCircle(a._center, a._normal, a._radius, param);
                 case Circle ci:
                     return OnCircle(ci._center, ci._normal, ci._radius, param);
-                default: throw Err("eNotApplicable");
+                default: throw Err("not applicable to this entity");
             }
         }
 
@@ -170,7 +170,7 @@ namespace CadHost.Kernel
         public static SegmentType GetSegmentType(Polyline pl, int i)
         {
             int n = pl._points.Count;
-            if (i < 0 || i >= n) throw Err("eInvalidIndex");
+            if (i < 0 || i >= n) throw Err("invalid index");
             if (n == 1) return SegmentType.Point;
             if (i == n - 1 && !pl._closed) return SegmentType.Empty;
             Prim s = OcsPath(pl).Segment(i);
@@ -180,14 +180,14 @@ namespace CadHost.Kernel
 
         public static CircularArc2d GetArcSegment2dAt(Polyline pl, int i)
         {
-            if (GetSegmentType(pl, i) != SegmentType.Arc) throw Err("eNotApplicable");
+            if (GetSegmentType(pl, i) != SegmentType.Arc) throw Err("not applicable to this entity");
             Prim s = OcsPath(pl).Segment(i);
             return new CircularArc2d(P2d(s.C), s.R, s.Start, s.Start + Math.Abs(s.Sweep), s.Sweep < 0);
         }
 
         public static LineSegment2d GetLineSegment2dAt(Polyline pl, int i)
         {
-            if (GetSegmentType(pl, i) != SegmentType.Line) throw Err("eNotApplicable");
+            if (GetSegmentType(pl, i) != SegmentType.Line) throw Err("not applicable to this entity");
             return new LineSegment2d(pl._points[i], pl._points[(i + 1) % pl._points.Count]);
         }
 
@@ -195,8 +195,8 @@ namespace CadHost.Kernel
 
         public static DBObjectCollection GetOffsetCurves(Curve c, double dist)
         {
-            if (!(c is Polyline pl)) throw Err("eNotApplicable");
-            if (pl._points.Count < 2) throw Err("eDegenerateGeometry");
+            if (!(c is Polyline pl)) throw Err("not applicable to this entity");
+            if (pl._points.Count < 2) throw Err("degenerate geometry");
             var res = new Polyline { _elevation = pl._elevation, _normal = pl._normal };
             res.SetPropertiesFrom(pl);
             SetPath(res, Geo.Offset(OcsPath(pl), dist));
@@ -207,10 +207,10 @@ namespace CadHost.Kernel
 
         public static void JoinEntity(Entity target, Entity other)
         {
-            if (!(target is Polyline pl) || !(other is Polyline o)) throw Err("eNotApplicable");
-            if (pl._closed || o._closed) throw Err("eInvalidInput");
+            if (!(target is Polyline pl) || !(other is Polyline o)) throw Err("not applicable to this entity");
+            if (pl._closed || o._closed) throw Err("invalid input");
             Path joined = Geo.Join(OcsPath(pl), OcsPath(o), 1e-6);
-            if (joined == null) throw Err("eNotConnected");
+            if (joined == null) throw Err("not connected");
             SetPath(pl, joined);
         }
 
@@ -242,7 +242,7 @@ namespace CadHost.Kernel
                     ln._end = ln._end.TransformBy(m);
                     break;
                 default:
-                    throw Err("eNotApplicable");
+                    throw Err("not applicable to this entity");
             }
         }
 
@@ -379,7 +379,7 @@ namespace CadHost.Kernel
                 r.SetPropertiesFrom((Entity)o);
                 res.Add(r);
             }
-            if (res.Count == 0) throw Err("eInvalidInput");
+            if (res.Count == 0) throw Err("invalid input");
             return res;
         }
 
@@ -396,7 +396,7 @@ namespace CadHost.Kernel
         /// <summary>Several faces give one region each; one face gives the lines of its loops.</summary>
         public static void Explode(Entity e, DBObjectCollection set)
         {
-            if (!(e is Region r)) throw Err("eNotApplicable");
+            if (!(e is Region r)) throw Err("not applicable to this entity");
             var faces = Regions.Faces(r._geom);
             if (faces.Count > 1)
             {
