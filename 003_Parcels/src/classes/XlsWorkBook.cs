@@ -289,9 +289,11 @@ namespace Parcels.classes
         public void SetColumnType(string SheetName, int column, XLDataType DType)
         {
             // Unlike the other name-based helpers, this does not check for an unknown sheet name,
-            // so the next line then throws NullReferenceException.
+            // so the last line then throws NullReferenceException.
             var sheet = this.GetWorkSheet(SheetName);
-            sheet.Column(column).DataType = DType;
+            // Row 1 holds the header text, which refuses Number, so only the cells below it are
+            // typed.
+            sheet.Column(column).CellsUsed(c => c.Address.RowNumber > 1).DataType = DType;
         }
 
         /// <summary>   Sets the type of the column. </summary>

@@ -886,7 +886,9 @@ namespace Parcels.controls
 
                             string xdata = "ID=" + row.Cells["RESULT_ID"].Value.ToString();
                             string xdataLabel = "LABEL=" + row.Cells["RESULT_LABEL_STRING"].Value.ToString();
-                            string xdataType = "THEME=" + theme.ThemeId.ToString();
+                            // Results carry the theme id negated, so a RESULT_ID never matches the
+                            // theme geometry drawn with the same GEOM_ID.
+                            string xdataType = "THEME=" + (-theme.ThemeId).ToString();
 
                             List<TypedValue> typefValues = new List<TypedValue>{ new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdata),
                                 new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdataLabel), new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdataType)};
@@ -916,7 +918,7 @@ namespace Parcels.controls
 
                         string xdata2 = "ID=" + row.Cells["RESULT_ID"].Value.ToString();
                         string xdataLabel2 = "LABEL=" + row.Cells["RESULT_LABEL_STRING"].Value.ToString();
-                        string xdataType2 = "THEME=" + theme.ThemeId.ToString();
+                        string xdataType2 = "THEME=" + (-theme.ThemeId).ToString();
 
                         List<TypedValue> typefValues2 = new List<TypedValue>{ new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdata2),
                             new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdataLabel2), new TypedValue((int)DxfCode.ExtendedDataAsciiString, xdataType2)};
@@ -1014,9 +1016,9 @@ namespace Parcels.controls
 
                     if (lstGeomIds.Count > 0)
                     {
-                        // Results are looked up by RESULT_ID and theme id, matching the ID= and
-                        // THEME= XData written by DrawRowResult.
-                        ObjectIdCollection ids = AcFunctions.GetObjectsByXDataValue(lstGeomIds, curTheme.ThemeId.Value);
+                        // Results are looked up by RESULT_ID and the negated theme id, matching
+                        // the ID= and THEME= XData written by DrawRowResult.
+                        ObjectIdCollection ids = AcFunctions.GetObjectsByXDataValue(lstGeomIds, -curTheme.ThemeId.Value);
                         if (ids.Count > 0)
                         {
                             AcFunctions.RemoveEntities(ids);
@@ -1173,7 +1175,7 @@ namespace Parcels.controls
 
                     if (lstGeomIds.Count > 0)
                     {
-                        ObjectIdCollection ids = AcFunctions.GetObjectsByXDataValue(lstGeomIds, curTheme.ThemeId.Value);
+                        ObjectIdCollection ids = AcFunctions.GetObjectsByXDataValue(lstGeomIds, -curTheme.ThemeId.Value);
                         if (ids.Count > 0)
                         {
                             AcFunctions.HighLightEntities(true, ids);
