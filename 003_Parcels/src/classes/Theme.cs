@@ -1,3 +1,6 @@
+using System;
+using System.Data;
+
 namespace Parcels.classes
 {
     /// <summary>
@@ -19,6 +22,27 @@ namespace Parcels.classes
         public short ResultsLayerColor { get; set; } = 7;
         public string ResultsLayerLabel { get; set; }
         public short ResultsLayerLabelColor { get; set; } = 7;
+        /// <summary>
+        /// A theme from a row of THEMES with every column.
+        /// </summary>
+        public static Theme FromRecord(IDataRecord dr)
+        {
+            return new Theme
+            {
+                ThemeId = Convert.ToInt32(dr["THEME_ID"]),
+                Name = dr["THEME_NAME"].ToString(),
+                Description = Convert.ToString(dr["DESCRIPTION"]),
+                GeomType = Convert.ToInt16(dr["GEOM_TYPE"]),
+                GeomLayer = dr["LAYER_GEOMETRY_NAME"].ToString(),
+                GeomLayerColor = Convert.ToInt16(dr["LAYER_GEOMETRY_COLOR"]),
+                GeomLayerLabel = dr["LAYER_LABELS_NAME"].ToString(),
+                GeomLayerLabelColor = Convert.ToInt16(dr["LAYER_LABELS_COLOR"]),
+                ResultsLayer = dr["LAYER_RESULTS_NAME"].ToString(),
+                ResultsLayerColor = Convert.ToInt16(dr["LAYER_RESULTS_COLOR"]),
+                ResultsLayerLabel = dr["LAYER_RESULTS_LABELS_NAME"].ToString(),
+                ResultsLayerLabelColor = Convert.ToInt16(dr["LAYER_RESULTS_LABELS_COLOR"])
+            };
+        }
         /// <summary>
         /// Returns Name as is, which may be null.
         /// </summary>

@@ -313,21 +313,7 @@ namespace Parcels.controls
 
                 while (dr.Read())
                 {
-                    Theme th = new Theme
-                    {
-                        ThemeId = Convert.ToInt32(dr["THEME_ID"]),
-                        Name = dr["THEME_NAME"].ToString(),
-                        Description = Convert.ToString(dr["DESCRIPTION"]),
-                        GeomType = Convert.ToInt16(dr["GEOM_TYPE"]),
-                        GeomLayer = dr["LAYER_GEOMETRY_NAME"].ToString(),
-                        GeomLayerColor = Convert.ToInt16(dr["LAYER_GEOMETRY_COLOR"]),
-                        GeomLayerLabel = dr["LAYER_LABELS_NAME"].ToString(),
-                        GeomLayerLabelColor = Convert.ToInt16(dr["LAYER_LABELS_COLOR"]),
-                        ResultsLayer = dr["LAYER_RESULTS_NAME"].ToString(),
-                        ResultsLayerColor = Convert.ToInt16(dr["LAYER_RESULTS_COLOR"]),
-                        ResultsLayerLabel = dr["LAYER_RESULTS_LABELS_NAME"].ToString(),
-                        ResultsLayerLabelColor = Convert.ToInt16(dr["LAYER_RESULTS_LABELS_COLOR"])
-                    };
+                    Theme th = Theme.FromRecord(dr);
 
                     CmbCurrentTheme.Items.Add(th);
                 }
