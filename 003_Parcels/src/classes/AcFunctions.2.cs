@@ -524,12 +524,12 @@ namespace Parcels.classes
                         //get params
                         acEntity.PlineIsClosed = pline.Closed;
 
-                        // When a project is open, area and length are multiplied by its
-                        // ScaleFactor; without one they stay in drawing units. With area 200 and
-                        // ScaleFactor 2 the stored area is 400.
+                        // When a project is open, length is multiplied by its ScaleFactor and
+                        // area by its square; without one they stay in drawing units. With area
+                        // 200 and ScaleFactor 2 the stored area is 800.
                         if(AppModule.CurrentPlgProject != null)
                         {
-                            acEntity.Area = pline.Area * AppModule.CurrentPlgProject.ScaleFactor;
+                            acEntity.Area = pline.Area * Math.Pow(AppModule.CurrentPlgProject.ScaleFactor, 2);
                             acEntity.Lenght = pline.Length * AppModule.CurrentPlgProject.ScaleFactor;
                         }
                         else
@@ -650,7 +650,7 @@ namespace Parcels.classes
 
                         if (AppModule.CurrentPlgProject != null)
                         {
-                            acEntity.Area = region.Area * AppModule.CurrentPlgProject.ScaleFactor;
+                            acEntity.Area = region.Area * Math.Pow(AppModule.CurrentPlgProject.ScaleFactor, 2);
                             acEntity.Lenght = region.Perimeter * AppModule.CurrentPlgProject.ScaleFactor;
                         }
                         else
@@ -752,7 +752,7 @@ namespace Parcels.classes
 
                         if (AppModule.CurrentPlgProject != null)
                         {
-                            acEntity.Area = circle.Area * AppModule.CurrentPlgProject.ScaleFactor;
+                            acEntity.Area = circle.Area * Math.Pow(AppModule.CurrentPlgProject.ScaleFactor, 2);
                             acEntity.Lenght = circle.Circumference * AppModule.CurrentPlgProject.ScaleFactor;
                         }
                         else
@@ -816,7 +816,7 @@ namespace Parcels.classes
                         //Scale
                         if (AppModule.CurrentPlgProject != null)
                         {
-                            acEntity.Area = arc.Area * AppModule.CurrentPlgProject.ScaleFactor;
+                            acEntity.Area = arc.Area * Math.Pow(AppModule.CurrentPlgProject.ScaleFactor, 2);
                             acEntity.Lenght = arc.Length * AppModule.CurrentPlgProject.ScaleFactor;
                         }
                         else
@@ -830,9 +830,9 @@ namespace Parcels.classes
                         Curve myArc = arc;
                         if (myArc != null)
                         {
-                            // BulgeFromCurve gets the curve and whether the arc normal points
-                            // toward +Z.
-                            acEntity.ArcBulge = BulgeFromCurve(myArc, (arc.Normal.Z > 0));
+                            // BulgeFromCurve gets the curve and whether it runs clockwise, which
+                            // an arc does when its normal points toward -Z.
+                            acEntity.ArcBulge = BulgeFromCurve(myArc, (arc.Normal.Z < 0));
                         }
                         else
                         {

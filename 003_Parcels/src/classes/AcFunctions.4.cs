@@ -337,11 +337,9 @@ namespace Parcels.classes
                                 if (nArc != null)
                                 {
                                     polyline.IntersectWith(nArc, Intersect.OnBothOperands, iPts, IntPtr.Zero, IntPtr.Zero);
-                                    // Checked before the crossing count, so an arc whose two ends
-                                    // both test inside is copied whole, however many crossings
-                                    // were found. Lines, by contrast, test their ends only once
-                                    // the count is known.
-                                    if (IsPointInside(PolygonId, nArc.StartPoint, true) && IsPointInside(PolygonId, nArc.EndPoint, true))
+                                    // An arc that crosses the outline nowhere and has both ends
+                                    // inside is copied whole; one with crossings is cut below.
+                                    if (iPts.Count == 0 && IsPointInside(PolygonId, nArc.StartPoint, true) && IsPointInside(PolygonId, nArc.EndPoint, true))
                                     {
                                         ObjectId cobjId = AcFunctions.AddArc(nArc.Center, nArc.Radius, nArc.StartAngle, nArc.EndAngle, true, AppModule.AppSettings.TempLayer, Color.FromColorIndex(ColorMethod.ByAci, 7));
                                         if (cobjId != ObjectId.Null)

@@ -76,7 +76,8 @@ namespace Parcels.classes
         }
 
         /// <summary>
-        /// The point is returned as a boxed Point3d so that null can mean cancelled.
+        /// The point is returned as a boxed Point3d so that null can mean no point (cancelled, or
+        /// Enter).
         /// </summary>
         public static object GetPointObj(string prompt, bool LimitsChecked, bool UseBasePoint, Point3d BasePoint)
         {
@@ -101,8 +102,7 @@ namespace Parcels.classes
                 pPtOpts.LimitsChecked = LimitsChecked;
                 PromptPointResult pPtRes = doc.Editor.GetPoint(pPtOpts);
                 // Return of value input by user
-                return ((pPtRes.Status.Equals(PromptStatus.Cancel)) || (pPtRes.Status.Equals(PromptStatus.Error)))
-                            ? null : (object)pPtRes.Value;
+                return pPtRes.Status.Equals(PromptStatus.OK) ? (object)pPtRes.Value : null;
             }
             catch (Teigha.Runtime.Exception ex)
             {

@@ -374,7 +374,9 @@ namespace Parcels.classes
 
             if (cell == null) return null;
 
-            cell.Value = value;
+            // A string is written as text, so a label such as "007" or "12-3" is not turned into a
+            // number or a date.
+            if (value is string text) cell.SetValue(text); else cell.Value = value;
             return cell;
         }
 
@@ -392,7 +394,9 @@ namespace Parcels.classes
 
             if (cell == null) return null;
 
-            cell.Value = value;
+            // A string is written as text, so a label such as "007" or "12-3" is not turned into a
+            // number or a date.
+            if (value is string text) cell.SetValue(text); else cell.Value = value;
             return cell;
         }
 

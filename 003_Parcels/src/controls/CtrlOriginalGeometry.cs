@@ -735,8 +735,8 @@ namespace Parcels.controls
         }
 
         /// <summary>
-        /// Returns a boxed Point3d, or null when the user cancels, so callers can tell cancel from
-        /// a point. Repeats until the picked point lies inside the polyline plId.
+        /// Returns a boxed Point3d, or null when the user cancels or presses Enter, so callers can
+        /// tell that from a point. Repeats until the picked point lies inside the polyline plId.
         /// </summary>
         private object SetPointForLabel(ObjectId plId)
         {

@@ -1461,11 +1461,12 @@ namespace Parcels.controls
                 string strError = string.Empty;
                 string[] strSQL = {
                     "DELETE FROM THEMES_POINTS WHERE GEOM_ID IN (" + geomRows + ")",
-                    "DELETE FROM THEMES_GEOMETRY WHERE GEOM_ID IN (" + geomRows + ")"
+                    "DELETE FROM THEMES_GEOMETRY WHERE GEOM_ID IN (" + geomRows + ")",
+                    "DELETE FROM RESULTS_POINTS WHERE RESULT_ID IN (SELECT RESULT_ID FROM RESULTS_GEOMETRY WHERE TH_GEOM_ID NOT IN (SELECT GEOM_ID FROM THEMES_GEOMETRY))",
+                    "DELETE FROM RESULTS_GEOMETRY WHERE TH_GEOM_ID NOT IN (SELECT GEOM_ID FROM THEMES_GEOMETRY)"
                 };
 
-                // Only the results grid is emptied. Stored results for these geometries stay in
-                // the database.
+                // The results of the removed geometries go with them; the grid is emptied.
                 DtThemeResults.Rows.Clear();
 
                 //Execute

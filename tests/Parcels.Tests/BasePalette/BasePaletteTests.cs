@@ -373,6 +373,44 @@ namespace Parcels.Tests
         }
 
         [Fact]
+        public void ExportAndImportExcel_KeepsNumberAndDateLikeLabelsAsText()
+        {
+            Ui.Run(() =>
+            {
+                Setup();
+                EditCell("A-1", "007");
+                EditCell("B2", "12-3");
+                string path = Path.Combine(Path.GetTempPath(), "prc_" + Guid.NewGuid().ToString("N") + ".xlsx");
+                Ui.Answer(Ui.FilePath(path));
+                Click("BtToExcel");
+                using (var wb = new ClosedXML.Excel.XLWorkbook(path))
+                    Assert.Equal(new object[] { "007", "12-3", "C3" }, wb.Worksheet(AppModule.SheetPolygName).Column(2)
+                        .CellsUsed(x => x.Address.RowNumber > 1).Select(x => x.Value).OrderBy(v => v.ToString()));
+                Click("BtClearPolygons");
+                Ui.Answer(Ui.FilePath(path));
+                Click("BtImportFromExcel");
+                Assert.Equal(new[] { "007", "12-3", "C3" }, Stored().Keys.OrderBy(k => k));
+            });
+        }
+
+        [Fact]
+        public void LoadOriginalGeometry_ScalesLengthsByTheFactorAndAreasByItsSquare()
+        {
+            Ui.Run(() =>
+            {
+                Setup(capture: false);
+                AppModule.CurrentPlgProject.ScaleFactor = 2;
+                Plugin.Input("ALL");
+                Click("BtLoadOriginalGeometry");
+                int n = 0; string err = "";
+                var rd = AppModule.db.GetReader("SELECT AREA, PERIMETER FROM ORIGINAL_POLYGONS WHERE LABEL_STRING = 'C3'", ref n, ref err);
+                Assert.True(rd.Read());
+                Assert.Equal((400.0, 80.0), (Convert.ToDouble(rd[0]), Convert.ToDouble(rd[1])));
+                rd.Close();
+            });
+        }
+
+        [Fact]
         public void LoadOriginalGeometry_IgnoresLockedLayersAndOpenPolylines()
         {
             Ui.Run(() =>

@@ -389,6 +389,11 @@ namespace Parcels.Tests
             Ui.Run(() =>
             {
                 Setup(2);
+                // A label that looks like a number stays text through the sheet.
+                Geoms.CurrentCell = Geoms.Rows[0].Cells["LABEL_STRING"];
+                Geoms.BeginEdit(false);
+                Geoms.EditingControl.Text = "007";
+                Geoms.EndEdit();
                 string geometry = "SELECT THEME_ID, GEOM_TYPE, LABEL_STRING, LABEL_X, LABEL_Y, AREA, PERIMETER FROM THEMES_GEOMETRY";
                 string points = "SELECT X, Y, BULGE, ORDER_LIST FROM THEMES_POINTS ORDER BY ORDER_LIST";
                 string before = Rows(geometry) + "/" + Rows(points);
@@ -402,6 +407,7 @@ namespace Parcels.Tests
                 Ui.Answer(Ui.FilePath(file));
                 Click("BtImportFromExcel");
                 Assert.Equal(before, Rows(geometry) + "/" + Rows(points));
+                Assert.Contains(" 007 ", before);
                 Assert.Equal(1, Geoms.Rows.Count);
             });
         }
@@ -466,6 +472,67 @@ namespace Parcels.Tests
                     var ws = wb.Worksheet("Groups");
                     Assert.Equal(expected.Split('|')[0], string.Join(" ", Enumerable.Range(1, 4).Select(c => Cell(ws, 4, c))).Trim());
                 }
+            });
+        }
+
+        [Fact]
+        public void LoadGeometry_StoresACounterClockwiseArcWithAPositiveBulge()
+        {
+            Ui.Run(() =>
+            {
+                Setup(1, capture: false);
+                ObjectId arc = AcFunctions.AddArc(new Point3d(15, 5, 0), 3, 0, Math.PI / 2, true, "IN");
+                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
+                Plugin.Input(Handle(arc));
+                Click("BtLoadGeometry");
+                Assert.Equal("18 5 0.4142|15 8 0", Rows("SELECT ROUND(X, 6), ROUND(Y, 6), ROUND(BULGE, 4) FROM THEMES_POINTS ORDER BY ORDER_LIST"));
+            });
+        }
+
+        [Fact]
+        public void StartProcess_CutsAnArcThatLeavesTheParcelBetweenItsEnds()
+        {
+            Ui.Run(() =>
+            {
+                Setup(1, capture: false);
+                // A semicircle from (12,8) to (12,2) through (9,5): both ends in P2, its middle in P1.
+                ObjectId arc = AcFunctions.AddPolyline(new Point3dCollection { new Point3d(12, 8, 0), new Point3d(12, 2, 0) }, new List<double> { 1, 0 }, false, true, "IN");
+                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
+                Plugin.Input(Handle(arc));
+                Click("BtLoadGeometry");
+                Click("BtStartProcess");
+                Assert.Equal("P1 1 5.046|P2 2 4.378", Rows("SELECT ORIGINAL_LABEL_STRING, COUNT(*), ROUND(SUM(LENGHT), 3) FROM RESULTS_GEOMETRY GROUP BY 1 ORDER BY 1"));
+            });
+        }
+
+        [Fact]
+        public void EditGeometry_EnterAtThePointPromptKeepsTheLabelPosition()
+        {
+            Ui.Run(() =>
+            {
+                Setup(3);
+                string before = Rows("SELECT LABEL_STRING, LABEL_X, LABEL_Y FROM THEMES_GEOMETRY ORDER BY GEOM_ID");
+                Pick(Geoms, 0);
+                Plugin.Input("", "");
+                Click("BtEditGeometry");
+                Assert.Equal(before, Rows("SELECT LABEL_STRING, LABEL_X, LABEL_Y FROM THEMES_GEOMETRY ORDER BY GEOM_ID"));
+            });
+        }
+
+        [Fact]
+        public void RemoveSelectedGeometry_RemovesItsResults()
+        {
+            Ui.Run(() =>
+            {
+                Setup(3);
+                Click("BtStartProcess");
+                Pick(Geoms, 0);
+                Click("BtRemoveSelectedGeometry");
+                Choose(1);
+                Choose(3);
+                string kept = Rows("SELECT GEOM_ID FROM THEMES_GEOMETRY");
+                Assert.Equal(kept + " 1", Rows("SELECT TH_GEOM_ID, (SELECT COUNT(*) FROM RESULTS_POINTS) FROM RESULTS_GEOMETRY"));
+                Assert.Equal(1, Results.Rows.Count);
             });
         }
 
