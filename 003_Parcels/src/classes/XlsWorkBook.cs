@@ -374,10 +374,7 @@ namespace Parcels.classes
 
             if (cell == null) return null;
 
-            // A string is written as text, so a label such as "007" or "12-3" is not turned into a
-            // number or a date.
-            if (value is string text) cell.SetValue(text); else cell.Value = value;
-            return cell;
+            return SetCellValue(cell.Worksheet, Row, Column, value);
         }
 
         /// <summary>   Puts a cell value. </summary>
