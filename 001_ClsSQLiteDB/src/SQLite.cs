@@ -268,36 +268,32 @@ namespace ClsSQLiteDB
             if (intNumRows != 0)
             {
                 OleReader.Read();
-                if (OleReader[0] == null)
-                {
-                    if (PlusOne)
-                    {
-                        return (1);
-                    }
-                    else
-                    {
-                        return (0);
-                    }
-                }
-                else if (Convert.ToInt32(OleReader[0]) == 0)
-                {
-                    if (PlusOne)
-                    {
-                        return (1);
-                    }
-                    else
-                    {
-                        return (0);
-                    }
-                }
-            }
-
-            // The first reader must be closed before the second query is issued.
-            if ((OleReader != null) && !OleReader.IsClosed)
-            {
+                object count = OleReader[0];
+                // The first reader is closed before any return and before the second query is issued.
                 OleReader.Close();
+                if (count == null)
+                {
+                    if (PlusOne)
+                    {
+                        return (1);
+                    }
+                    else
+                    {
+                        return (0);
+                    }
+                }
+                else if (Convert.ToInt32(count) == 0)
+                {
+                    if (PlusOne)
+                    {
+                        return (1);
+                    }
+                    else
+                    {
+                        return (0);
+                    }
+                }
             }
-
 
             intNumRows = 0;
             StrMsg = "";
@@ -320,6 +316,7 @@ namespace ClsSQLiteDB
                 // NULL values raises an exception here instead of returning a value. A value too
                 // large for an int overflows and also throws.
                 intResult = Convert.ToInt32(OleReader[0]);
+                OleReader.Close();
             }
 
             if (PlusOne)

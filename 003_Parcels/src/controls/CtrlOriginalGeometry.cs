@@ -713,6 +713,7 @@ namespace Parcels.controls
                                 }
                                 else
                                 {
+                                    SqlRead.Close();
                                     if (Records == 0)
                                         return ReceivedStr;
 
@@ -1610,7 +1611,7 @@ namespace Parcels.controls
             // A changed label already stored for any polygon is refused before the UPDATE runs,
             // and the cell gets its label back.
             string SqlText = "SELECT * FROM ORIGINAL_POLYGONS WHERE LABEL_STRING = '" + NewLabel.Replace("'", "''") + "'";
-            AppModule.db.GetReader(SqlText, ref Records, ref sErro);
+            AppModule.db.GetReader(SqlText, ref Records, ref sErro)?.Close();
             if (Records == -1)
             {
                 AcFunctions.PrompMsg("Error: " + sErro, false, false);

@@ -770,6 +770,7 @@ namespace Parcels.controls
                         // Only the first point row is read for punctual entities.
                         dr.Read();
                         Point3d pt = new Point3d(Convert.ToDouble(dr["X"]), Convert.ToDouble(dr["Y"]), Convert.ToDouble(dr["Z"]));
+                        dr.Close();
                         //Add circle mark
                         ObjectId cirId = AcFunctions.AddCircle(pt, r, true, currentLayer);
                         ids.Add(cirId);
@@ -892,6 +893,7 @@ namespace Parcels.controls
                         double r = AppModule.CurrentPlgProject.HeightTextsLabels;
                         dr.Read();
                         Point3d pt = new Point3d(Convert.ToDouble(dr["X"]), Convert.ToDouble(dr["Y"]), Convert.ToDouble(dr["Z"]));
+                        dr.Close();
                         //Add circle mark
                         ObjectId cirId = AcFunctions.AddCircle(pt, r, true, currentLayer);
                         ids.Add(cirId);

@@ -268,6 +268,29 @@ namespace Parcels.Tests
         }
 
         [Fact]
+        public void EditCurrentProject_AfterARefusedRename_StoresTheNewScale()
+        {
+            Ui.Run(() =>
+            {
+                Setup();
+                // The second edit opens the project dialog again, so no first-time load runs the garbage collector.
+                foreach (string scale in new[] { "2", "3" })
+                {
+                    EditCell("B2", "A-1");
+                    var output = Plugin.Output();
+                    Ui.Answer(Ui.FillAndOk(("TxtProjectName", "North"), ("TxtAuthor", "Ana"), ("TxtScaleFactor", scale)));
+                    new AppEntry().PRCEditCurrentProject();
+                    Assert.Contains(AppModule.Translate("PARAMETERS_UPDATED"), output.ToString());
+                    int n = 0; string err = "";
+                    var rd = AppModule.db.GetReader("SELECT PARAM_VALUE FROM PARAMETERS WHERE PARAM_NAME = 'GEOM_SCALE'", ref n, ref err);
+                    Assert.True(rd.Read());
+                    Assert.Equal(scale, rd[0].ToString());
+                    rd.Close();
+                }
+            });
+        }
+
+        [Fact]
         public void DeleteSelectedAndDeleteAll_RemoveRowsAndVertices()
         {
             Ui.Run(() =>
