@@ -312,10 +312,9 @@ namespace ClsSQLiteDB
             else
             {
                 OleReader.Read();
-                // Convert.ToInt32 treats DBNull as an error and throws, so a column holding only
-                // NULL values raises an exception here instead of returning a value. A value too
-                // large for an int overflows and also throws.
-                intResult = Convert.ToInt32(OleReader[0]);
+                // A column holding only NULL values has no maximum: it counts as 0, as an empty
+                // table does. A value too large for an int overflows and throws.
+                intResult = OleReader[0] is DBNull ? 0 : Convert.ToInt32(OleReader[0]);
                 OleReader.Close();
             }
 

@@ -85,10 +85,13 @@ namespace Parcels.Tests
         }
 
         [Fact]
-        public void GetMaxFromTable_EmptyAndFilled_WithAndWithoutPlusOne()
+        public void GetMaxFromTable_EmptyNullOnlyAndFilled_WithAndWithoutPlusOne()
         {
             Assert.Equal(1, db.GetMaxFromTable("T", "ID", true, ref msg));
             Assert.Equal(0, db.GetMaxFromTable("T", "ID", false, ref msg));
+            // Rows whose field is NULL in every row: no maximum, as for an empty table.
+            Assert.True(db.ExecuteSQL("INSERT INTO T VALUES (NULL,'n')", ref msg), msg);
+            Assert.Equal(1, db.GetMaxFromTable("T", "ID", true, ref msg));
             Assert.True(db.ExecuteSQL(new[] { "INSERT INTO T VALUES (4,'a')", "INSERT INTO T VALUES (9,'b')" }, ref msg), msg);
             Assert.Equal(10, db.GetMaxFromTable("T", "ID", true, ref msg));
             Assert.Equal(9, db.GetMaxFromTable("T", "ID", false, ref msg));
