@@ -150,8 +150,7 @@ namespace Teigha.DatabaseServices
 
     /// <summary>
     /// A drawing: objects by handle, the symbol tables and their default records. It is created
-    /// by DocumentCollection.Add/Open; Dispose does nothing (the plug-in disposes the document's
-    /// database after every call and goes on using it).
+    /// by DocumentCollection.Add/Open; Dispose does nothing.
     /// </summary>
     public sealed partial class Database : IDisposable
     {

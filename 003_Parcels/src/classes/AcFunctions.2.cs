@@ -60,10 +60,6 @@ namespace Parcels.classes
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            finally
-            {
-                acCurDb.Dispose();
-            }
         }
 
         /// <summary>
@@ -174,10 +170,6 @@ namespace Parcels.classes
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            finally
-            {
-                acCurDb.Dispose();
-            }
         }
 
         //Return true or false if a polyline in polyline
@@ -225,10 +217,6 @@ namespace Parcels.classes
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            finally
-            {
-                acCurDb.Dispose();
-            }
         }
 
         //Return true or false if a block refrence in polyline
@@ -263,10 +251,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
-            }
-            finally
-            {
-                acCurDb.Dispose();
             }
         }
 
@@ -309,10 +293,6 @@ namespace Parcels.classes
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            finally
-            {
-                acCurDb.Dispose();
-            }
         }
 
         //Return true or false if a text in polyline
@@ -352,10 +332,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
-            }
-            finally
-            {
-                acCurDb.Dispose();
             }
         }
 
@@ -413,10 +389,6 @@ namespace Parcels.classes
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            finally
-            {
-                acCurDb.Dispose();
-            }
         }
 
         //Handle to objectId
@@ -443,10 +415,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return ObjectId.Null;
-            }
-            finally
-            {
-                acCurDb.Dispose();
             }
         }
 
@@ -955,10 +923,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
-            }
-            finally
-            {
-                acCurDb.Dispose();
             }
         }
 

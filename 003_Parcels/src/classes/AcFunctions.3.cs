@@ -190,10 +190,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 return null;
             }
-            finally
-            {
-                curDb.Dispose();
-            }
         }
 
     }

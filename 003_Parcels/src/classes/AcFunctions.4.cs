@@ -568,10 +568,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
         /// <summary>
         /// Returns a new list of the points in ascending order of distance from RefPoint, leaving

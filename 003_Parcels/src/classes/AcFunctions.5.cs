@@ -151,10 +151,6 @@ namespace Parcels.classes
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                finally
-                {
-                    db.Dispose();
-                }
 
             }
             catch (Teigha.Runtime.Exception ex)
@@ -190,10 +186,6 @@ namespace Parcels.classes
                 {
                     MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
-                }
-                finally
-                {
-                    db.Dispose();
                 }
 
             }
@@ -384,10 +376,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            finally
-            {
-                db.Dispose();
-            }
 
 
         }
@@ -449,10 +437,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            finally
-            {
-                db.Dispose();
-            }
 
 
 
@@ -486,10 +470,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            finally
-            {
-                db.Dispose();
-            }
 
 
 
@@ -513,10 +493,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
-            }
-            finally
-            {
-                db.Dispose();
             }
 
 
@@ -698,7 +674,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -743,7 +718,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -780,10 +754,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return null;
 
-            }
-            finally
-            {
-                db.Dispose();
             }
 
         }
@@ -828,7 +798,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
 
         }

@@ -60,7 +60,6 @@ namespace Parcels.classes
             finally
             {
                 dl.Dispose();
-                db.Dispose();
             }
         }
 
@@ -95,10 +94,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return null;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -136,10 +131,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return ObjectId.Null;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -219,10 +210,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return ObjectId.Null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -282,10 +269,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -332,10 +315,6 @@ namespace Parcels.classes
 
                 return string.Empty;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -380,10 +359,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -424,10 +399,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -463,10 +434,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            finally
-            {
-                db.Dispose();
-            }  
         }
 
         /// <summary>
@@ -512,10 +479,6 @@ namespace Parcels.classes
             catch (Teigha.Runtime.Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -594,7 +557,6 @@ namespace Parcels.classes
             finally
             {
                 dl.Dispose();
-                db.Dispose();
             }        
         }
 
@@ -661,10 +623,6 @@ namespace Parcels.classes
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -704,10 +662,6 @@ namespace Parcels.classes
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return -1;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -809,7 +763,6 @@ namespace Parcels.classes
             finally
             {
                 dl.Dispose();
-                db.Dispose();
             }            
         }
     }

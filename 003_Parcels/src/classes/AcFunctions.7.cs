@@ -98,10 +98,6 @@ namespace Parcels.classes
                                                          System.Windows.Forms.MessageBoxButtons.OK,
                                                          System.Windows.Forms.MessageBoxIcon.Error);
                 }
-                finally
-                {
-                    db.Dispose();
-                }
             }
         }
 
@@ -157,10 +153,6 @@ namespace Parcels.classes
             {
                 return null;
             }
-            finally
-            {
-                db.Dispose();
-            }
 
             return null;
         }
@@ -211,10 +203,6 @@ namespace Parcels.classes
                 System.Windows.Forms.MessageBox.Show(ex.Message, "Error", 
                                                      System.Windows.Forms.MessageBoxButtons.OK,
                                                      System.Windows.Forms.MessageBoxIcon.Error);
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -347,10 +335,6 @@ namespace Parcels.classes
 
                 return ObjectId.Null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         #endregion
@@ -456,10 +440,6 @@ namespace Parcels.classes
                                                          System.Windows.Forms.MessageBoxIcon.Error);
 
                 return null;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -626,10 +606,6 @@ namespace Parcels.classes
                 
                 return ObjectId.Null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -745,10 +721,6 @@ namespace Parcels.classes
 
                 return ObjectId.Null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -843,10 +815,6 @@ namespace Parcels.classes
                                                      System.Windows.Forms.MessageBoxIcon.Error);
 
                 return ObjectId.Null;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 
@@ -948,10 +916,6 @@ namespace Parcels.classes
                                                      System.Windows.Forms.MessageBoxIcon.Error);
 
                 return ObjectId.Null;
-            }
-            finally
-            {
-                db.Dispose();
             }
         }
 

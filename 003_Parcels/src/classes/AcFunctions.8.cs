@@ -95,7 +95,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -169,7 +168,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -235,7 +233,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -315,7 +312,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
         
@@ -412,7 +408,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
         
@@ -473,7 +468,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 
@@ -556,7 +550,6 @@ namespace Parcels.classes
             finally
             {
                 docLock.Dispose();
-                db.Dispose();
             }
         }
 

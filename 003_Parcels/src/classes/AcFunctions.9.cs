@@ -65,7 +65,6 @@ namespace Parcels.classes {
         // gets ObjectId.Null, the same value as when there is no document.
         return acadDb.ObjectId.Null;
       } finally {
-        db.Dispose();
         acc_doc_lock.Dispose();
       }
     }
@@ -118,7 +117,6 @@ namespace Parcels.classes {
             MessageBoxIcon.Error);
         return acadDb.ObjectId.Null;
       } finally {
-        db.Dispose();
         acc_doc_lock.Dispose();
       }
     }
@@ -167,7 +165,6 @@ namespace Parcels.classes {
             MessageBoxIcon.Error);
         return acadDb.ObjectId.Null;
       } finally {
-        db.Dispose();
         acc_doc_lock.Dispose();
       }
     }
@@ -292,7 +289,6 @@ namespace Parcels.classes {
         return acadDb.ObjectId.Null;
       } finally {
         acc_doc_lock.Dispose();
-        db.Dispose();
       }
     }
     #endregion Hatch
@@ -354,7 +350,6 @@ namespace Parcels.classes {
         return acadDb.ObjectId.Null;
       } finally {
         acc_doc_lock.Dispose();
-        db.Dispose();
       }
     }
 
@@ -415,7 +410,6 @@ namespace Parcels.classes {
         return acadDb.ObjectId.Null;
       } finally {
         acc_doc_lock.Dispose();
-        db.Dispose();
       }
     }
 
@@ -490,7 +484,6 @@ namespace Parcels.classes {
         return acadDb.ObjectId.Null;
       } finally {
         acc_doc_lock.Dispose();
-        db.Dispose();
       }
     }
 
@@ -575,7 +568,6 @@ namespace Parcels.classes {
         return acadDb.ObjectId.Null;
       } finally {
         acc_doc_lock.Dispose();
-        db.Dispose();
       }
     }
 

@@ -111,10 +111,6 @@ namespace Parcels.classes
                             MessageBoxIcon.Error);
                 return null;
             }
-            finally
-            {
-                db.Dispose();
-            }
         }
 
         /// <summary>
@@ -1038,7 +1034,6 @@ namespace Parcels.classes
             finally
             {
                 DocLock.Dispose();
-                db.Dispose();
             }
         }
     }
