@@ -687,6 +687,7 @@ namespace Parcels.controls
                 // returned.
                 if (opResult == 0)
                 {
+                    dr.Close();
                     return ObjectId.Null;
                 }
 
@@ -726,6 +727,7 @@ namespace Parcels.controls
                             points.Add(new Point2d(Convert.ToDouble(dr["X"]), Convert.ToDouble(dr["Y"])));
                             bulges.Add(Convert.ToDouble(dr["BULGE"]));
                         }
+                        dr.Close();
 
                         // Fewer than two points draws nothing. The break falls through to return
                         // ObjectId.Null.
@@ -832,6 +834,7 @@ namespace Parcels.controls
 
                 if (opResult == 0)
                 {
+                    dr.Close();
                     return ObjectId.Null;
                 }
 
@@ -857,6 +860,7 @@ namespace Parcels.controls
                             points.Add(new Point2d(Convert.ToDouble(dr["X"]), Convert.ToDouble(dr["Y"])));
                             bulges.Add(Convert.ToDouble(dr["BULGE"]));
                         }
+                        dr.Close();
 
                         if (points.Count > 1)
                         {
@@ -1904,6 +1908,7 @@ namespace Parcels.controls
                             if (opResult == 0)
                             {
                                 AcFunctions.PrompMsg("Error: " + AppModule.Translate("NO_VERTEX_FOR_PARCEL", "No vertices found for parcel") + " " + dr["LABEL_STRING"].ToString(), true, true);
+                                draux.Close();
                                 continue;
                             }
                         }
@@ -1921,6 +1926,7 @@ namespace Parcels.controls
                             puntos.Add(new Point3d(Convert.ToDouble(draux["X"]), Convert.ToDouble(draux["Y"]), Convert.ToDouble(draux["Z"])));
                             bulges.Add(Convert.ToDouble(draux["BULGE"]));
                         }
+                        draux.Close();
 
                         // At least three vertices are needed to draw a closed parcel. Parcels with
                         // fewer vertices are skipped without a message and are not counted in
