@@ -154,6 +154,7 @@ namespace Parcels.controls
                 if (Records == -1)
                 {
                     lblMsg.Text = sErro;
+                    AcFunctions.PrompMsg("Error: " + sErro);
                     EnableButtons();
                     return;
                 }
@@ -434,6 +435,10 @@ namespace Parcels.controls
                     {
                         DtPolygons.Rows.Remove(DataRow);
                     }
+                }
+                else
+                {
+                    lblMsg.Text = sErro;
                 }
             }
         }

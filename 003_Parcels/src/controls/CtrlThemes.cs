@@ -1484,6 +1484,10 @@ namespace Parcels.controls
                         DtThemeGeometry.Rows.Remove(dr);
                     }
                 }
+                else
+                {
+                    lblMsg.Text = strError;
+                }
             }
         }
 
