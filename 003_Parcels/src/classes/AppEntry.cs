@@ -94,10 +94,12 @@ namespace Parcels.classes
                 string json = File.ReadAllText(cfgPath);
 
                 //Convierte la cadena json a objeto
-                Settings tmpSetts = JsonConvert.DeserializeObject<Settings>(json);
+                Settings tmpSetts = null;
+                try { tmpSetts = JsonConvert.DeserializeObject<Settings>(json); }
+                catch (JsonException) { }
 
-                // Deserializing empty or "null" JSON gives null. That is the only case reported
-                // here, and it stops loading.
+                // Empty or "null" JSON gives null, and so does JSON that does not parse. Both are
+                // reported here, and they stop loading.
                 if (tmpSetts != null)
                 {
                     //Guarda la configuración en la variable pública: appSettings
@@ -129,8 +131,10 @@ namespace Parcels.classes
             //Lee el contenido de todo el archivo
             string json = File.ReadAllText(tmpLang);
 
-            //Convierte la cadena json a objeto
-            Translator tmpTrans = JsonConvert.DeserializeObject<Translator>(json);
+            //Convierte la cadena json a objeto; JSON that does not parse gives null too
+            Translator tmpTrans = null;
+            try { tmpTrans = JsonConvert.DeserializeObject<Translator>(json); }
+            catch (JsonException) { }
 
             if (tmpTrans != null)
             {

@@ -91,5 +91,50 @@ namespace Parcels.Tests
                 Ui.Run(Plugin.Ready);
             }
         }
+
+        [Fact]
+        public void Initialize_SettingsOrTranslationsWithASyntaxError_ReportItAndCommandsAreRefused()
+        {
+            string saved = File.Exists(cfg) ? File.ReadAllText(cfg) : null;
+            string trn = Path.Combine(AppModule.AppPath(), "languages", "Broken.trn");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    File.WriteAllText(cfg, "{ \"FileLanguage\": \"Parcels_ES.trn\", ");
+                    Plugin.NewDrawing();
+                    FreshLoad();
+                    var output = Plugin.Output();
+                    new AppEntry().Initialize();
+
+                    // Only the settings box: no translations, no licence check.
+                    Assert.Single(Ui.Unanswered);
+                    Assert.Contains("Error reading settings file.", Ui.Unanswered[0]);
+                    Assert.False(AppModule.AppIsReady);
+
+                    // PRC_HELP would read the missing settings: it is refused instead.
+                    new AppEntry().PRCHelp();
+                    Assert.Contains("The application did not load correctly.", output.ToString());
+                });
+                Ui.Run(() =>
+                {
+                    File.WriteAllText(cfg, "{ \"FileLanguage\": \"Broken.trn\", \"ProjectTypes\": [ \"TERRITORY\" ] }");
+                    File.WriteAllText(trn, "{ \"Translations\": [ ");
+                    FreshLoad();
+                    new AppEntry().Initialize();
+
+                    Assert.Single(Ui.Unanswered);
+                    Assert.Contains("Error loading translations file.", Ui.Unanswered[0]);
+                    Assert.False(AppModule.HaveTranslations);
+                    Assert.False(AppModule.AppIsReady);
+                });
+            }
+            finally
+            {
+                File.Delete(trn);
+                if (saved != null) File.WriteAllText(cfg, saved); else File.Delete(cfg);
+                Ui.Run(Plugin.Ready);
+            }
+        }
     }
 }
