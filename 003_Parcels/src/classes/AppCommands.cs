@@ -82,8 +82,9 @@ namespace Parcels.classes
                     // Copia la plantilla modelo al archivo escogido
                     File.Copy(template, saveFile1.FileName, true);
 
-                    // Actualiza los datos del proyecto en la tabla de parámetros
-                    UpdateDbProject(saveFile1.FileName, frm.AProject);
+                    // Actualiza los datos del proyecto en la tabla de parámetros. The shared
+                    // connection now points at the new file, so it becomes the current project.
+                    if (UpdateDbProject(saveFile1.FileName, frm.AProject)) SetCurrentProject(saveFile1.FileName);
                 }
             }
             // The form is disposed only on this path; the early return when the file name is blank

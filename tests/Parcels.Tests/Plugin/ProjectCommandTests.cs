@@ -42,12 +42,13 @@ namespace Parcels.Tests
         }
 
         [Fact]
-        public void NewProject_WritesTheParametersGiven()
+        public void NewProject_WritesTheParametersGivenAndBecomesCurrent()
         {
             Ui.Run(() =>
             {
                 Plugin.Ready();
                 Plugin.NewDrawing();
+                Plugin.NewProject();
                 string file = TempPrc();
                 var output = Plugin.Output();
                 Ui.Answer(Ui.FillAndOk(("CmbProjectType", 1), ("TxtProjectName", "North"), ("TxtAuthor", "Ana"), ("TxtCity", "Lima"),
@@ -67,6 +68,9 @@ namespace Parcels.Tests
                 Assert.Equal("1", p["GEOM_SCALE"]);
                 Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd"), p["DATE_CREATED"]);
                 Assert.Contains(AppModule.Translate("PARAMETERS_UPDATED"), output.ToString());
+                // The shared connection now reads the new file: so does the current project.
+                Assert.Equal(file, AppModule.CurrentPlgProjectPath);
+                Assert.Equal("North", AppModule.CurrentPlgProject.ProjectName);
             });
         }
 
