@@ -659,8 +659,10 @@ namespace Parcels.classes
                 {
                     AcEntity ent = AcFunctions.GetEntityFromObjectId(uniteId);
                     // Each polygon is turned into a region so the regions can be added together.
-                    // Each merged region is deleted right after the union.
+                    // Each merged region is deleted right after the union. Only the polygons
+                    // whose region joined the union are deleted later.
                     ObjectId regionMain = AcFunctions.PolylineToRegion(uniteId);
+                    ObjectIdCollection unitedIds = new ObjectIdCollection();
                     if (regionMain != ObjectId.Null)
                     {
                         foreach (ObjectId otherId in dissolveIds)
@@ -668,7 +670,7 @@ namespace Parcels.classes
                             ObjectId regionOther = AcFunctions.PolylineToRegion(otherId);
                             if (regionOther != ObjectId.Null)
                             {
-                                AcFunctions.RegionUnion(regionMain, regionOther);
+                                if (AcFunctions.RegionUnion(regionMain, regionOther) != ObjectId.Null) unitedIds.Add(otherId);
                                 AcFunctions.RemoveEntity(regionOther);
                             }
                         }
@@ -676,11 +678,15 @@ namespace Parcels.classes
 
                     // La polylínea una es reconstruida a partir de la region o
                     // las regiones unidas
-                    ObjectIdCollection ids = AcFunctions.GetPlinesFromRegion(regionMain);
-                    dissolveIds.Add(uniteId);
-                    dissolveIds.Add(regionMain);
-                    // Hay que eliminar las regiones originales y las polylíneas
-                    AcFunctions.RemoveEntities(dissolveIds);
+                    ObjectIdCollection ids = regionMain != ObjectId.Null ? AcFunctions.GetPlinesFromRegion(regionMain) : null;
+                    // Hay que eliminar las regiones originales y las polylíneas; without a rebuilt
+                    // polyline every original polygon is kept
+                    if (ids != null && ids.Count > 0)
+                    {
+                        unitedIds.Add(uniteId);
+                        AcFunctions.RemoveEntities(unitedIds);
+                    }
+                    AcFunctions.RemoveEntity(regionMain);
                 }
             }
             catch (Exception ex)

@@ -120,6 +120,27 @@ namespace Parcels.Tests
         }
 
         [Fact]
+        public void Union_PolygonWithoutARegion_IsKept()
+        {
+            Ui.Run(() =>
+            {
+                Plugin.Ready();
+                Plugin.NewDrawing();
+                ObjectId flat = Pline(true, 0, 0, 10, 0);
+                ObjectId a = Pline(true, 0, 0, 10, 0, 10, 10, 0, 10);
+                ObjectId b = Pline(true, 5, 5, 15, 5, 15, 15, 5, 15);
+
+                // The flat polygon gives no region: the other two are joined, it stays.
+                Plugin.Input(H(a) + " " + H(flat) + " " + H(b));
+                new AppEntry().PRCUnion();
+                var left = Drawing();
+                Assert.Equal(2, left.Count);
+                Assert.Equal(flat, left[0].ObjectId);
+                Assert.Equal(175, Assert.IsType<Polyline>(left[1]).Area, 6);
+            });
+        }
+
+        [Fact]
         public void Region2Pline_TurnsTheRegionIntoPolylinesOrRefusesOtherEntities()
         {
             Ui.Run(() =>
