@@ -124,6 +124,7 @@ namespace Parcels.classes
                     }
                     if (qy == 0) // no hay registros
                     {
+                        tb.Close();
                         AcFunctions.PrompMsg(AppModule.Translate("NO_PARAMS_LOADED", "No parameters were obtained in the project"), true, true); // "No se obtuvieron parámetros en el proyecto
                         return false;
                     }
@@ -144,6 +145,8 @@ namespace Parcels.classes
                     string xv = string.Empty;
                     double x = 0;
 
+                    // The reader is closed when the loop ends or throws.
+                    using (tb)
                     while (tb.Read())
                     {
                         // Parameter names not listed here are ignored. A repeated name leaves the
@@ -192,8 +195,8 @@ namespace Parcels.classes
 
                             case ("GEOM_SCALE"):
                                 xv = Convert.ToString(tb["PARAM_VALUE"]);
-                                // A null value falls back to scale 1.
-                                if (xv == null) xv = "1";
+                                // A NULL or empty value falls back to scale 1.
+                                if (string.IsNullOrEmpty(xv)) xv = "1";
                                 xv = xv.Replace(".", sepr);
                                 x = double.Parse(xv, culture);
                                 prj.ScaleFactor = x;
@@ -217,8 +220,8 @@ namespace Parcels.classes
 
                             case ("HEIGHT_LABELS"):
                                 xv = Convert.ToString(tb["PARAM_VALUE"]);
-                                // A null value falls back to a text height of 2.5.
-                                if (xv == null) xv = "2.5";
+                                // A NULL or empty value falls back to a text height of 2.5.
+                                if (string.IsNullOrEmpty(xv)) xv = "2.5";
                                 xv = xv.Replace(".", sepr);
                                 x = double.Parse(xv, culture);
                                 prj.HeightTextsLabels = x;
@@ -518,6 +521,7 @@ namespace Parcels.classes
                     }
                 }
             }
+            frm.Dispose();
         }
 
 
@@ -570,7 +574,9 @@ namespace Parcels.classes
                         AcFunctions.PrompMsg("Error: " + err, true, true);
                     }
                 }
+                frm2.Dispose();
             }
+            frm1.Dispose();
         }
 
         /// <summary>
@@ -599,6 +605,7 @@ namespace Parcels.classes
 
             if (qy == 0) // no hay registros
             {
+                tb.Close();
                 AcFunctions.PrompMsg(AppModule.Translate("NO_THEMES_IN_PROJECT", "No themes for this project"), true, true); // "No hay temas para este proyecto"
                 return;
             }
@@ -609,6 +616,7 @@ namespace Parcels.classes
                 // Builds one line per theme, e.g. "3. Roads", in THEME_ID order.
                 displ += tb["THEME_ID"].ToString() + ". " + tb["THEME_NAME"].ToString() + Environment.NewLine;
             }
+            tb.Close();
             if (!string.IsNullOrWhiteSpace(displ))
             {
                 FrmMgs frm = new FrmMgs
