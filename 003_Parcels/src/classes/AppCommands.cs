@@ -82,8 +82,9 @@ namespace Parcels.classes
                     // Copia la plantilla modelo al archivo escogido
                     File.Copy(template, saveFile1.FileName, true);
 
-                    // Actualiza los datos del proyecto en la tabla de parámetros
-                    UpdateDbProject(saveFile1.FileName, frm.AProject);
+                    // Actualiza los datos del proyecto en la tabla de parámetros. The shared
+                    // connection now points at the new file, so it becomes the current project.
+                    if (UpdateDbProject(saveFile1.FileName, frm.AProject)) SetCurrentProject(saveFile1.FileName);
                 }
             }
             // The form is disposed only on this path; the early return when the file name is blank
@@ -123,6 +124,7 @@ namespace Parcels.classes
                     }
                     if (qy == 0) // no hay registros
                     {
+                        tb.Close();
                         AcFunctions.PrompMsg(AppModule.Translate("NO_PARAMS_LOADED", "No parameters were obtained in the project"), true, true); // "No se obtuvieron parámetros en el proyecto
                         return false;
                     }
@@ -143,6 +145,8 @@ namespace Parcels.classes
                     string xv = string.Empty;
                     double x = 0;
 
+                    // The reader is closed when the loop ends or throws.
+                    using (tb)
                     while (tb.Read())
                     {
                         // Parameter names not listed here are ignored. A repeated name leaves the
@@ -191,8 +195,8 @@ namespace Parcels.classes
 
                             case ("GEOM_SCALE"):
                                 xv = Convert.ToString(tb["PARAM_VALUE"]);
-                                // A null value falls back to scale 1.
-                                if (xv == null) xv = "1";
+                                // A NULL or empty value falls back to scale 1.
+                                if (string.IsNullOrEmpty(xv)) xv = "1";
                                 xv = xv.Replace(".", sepr);
                                 x = double.Parse(xv, culture);
                                 prj.ScaleFactor = x;
@@ -216,8 +220,8 @@ namespace Parcels.classes
 
                             case ("HEIGHT_LABELS"):
                                 xv = Convert.ToString(tb["PARAM_VALUE"]);
-                                // A null value falls back to a text height of 2.5.
-                                if (xv == null) xv = "2.5";
+                                // A NULL or empty value falls back to a text height of 2.5.
+                                if (string.IsNullOrEmpty(xv)) xv = "2.5";
                                 xv = xv.Replace(".", sepr);
                                 x = double.Parse(xv, culture);
                                 prj.HeightTextsLabels = x;
@@ -517,6 +521,7 @@ namespace Parcels.classes
                     }
                 }
             }
+            frm.Dispose();
         }
 
 
@@ -569,7 +574,9 @@ namespace Parcels.classes
                         AcFunctions.PrompMsg("Error: " + err, true, true);
                     }
                 }
+                frm2.Dispose();
             }
+            frm1.Dispose();
         }
 
         /// <summary>
@@ -598,6 +605,7 @@ namespace Parcels.classes
 
             if (qy == 0) // no hay registros
             {
+                tb.Close();
                 AcFunctions.PrompMsg(AppModule.Translate("NO_THEMES_IN_PROJECT", "No themes for this project"), true, true); // "No hay temas para este proyecto"
                 return;
             }
@@ -608,6 +616,7 @@ namespace Parcels.classes
                 // Builds one line per theme, e.g. "3. Roads", in THEME_ID order.
                 displ += tb["THEME_ID"].ToString() + ". " + tb["THEME_NAME"].ToString() + Environment.NewLine;
             }
+            tb.Close();
             if (!string.IsNullOrWhiteSpace(displ))
             {
                 FrmMgs frm = new FrmMgs
@@ -658,8 +667,10 @@ namespace Parcels.classes
                 {
                     AcEntity ent = AcFunctions.GetEntityFromObjectId(uniteId);
                     // Each polygon is turned into a region so the regions can be added together.
-                    // Each merged region is deleted right after the union.
+                    // Each merged region is deleted right after the union. Only the polygons
+                    // whose region joined the union are deleted later.
                     ObjectId regionMain = AcFunctions.PolylineToRegion(uniteId);
+                    ObjectIdCollection unitedIds = new ObjectIdCollection();
                     if (regionMain != ObjectId.Null)
                     {
                         foreach (ObjectId otherId in dissolveIds)
@@ -667,7 +678,7 @@ namespace Parcels.classes
                             ObjectId regionOther = AcFunctions.PolylineToRegion(otherId);
                             if (regionOther != ObjectId.Null)
                             {
-                                AcFunctions.RegionUnion(regionMain, regionOther);
+                                if (AcFunctions.RegionUnion(regionMain, regionOther) != ObjectId.Null) unitedIds.Add(otherId);
                                 AcFunctions.RemoveEntity(regionOther);
                             }
                         }
@@ -675,11 +686,15 @@ namespace Parcels.classes
 
                     // La polylínea una es reconstruida a partir de la region o
                     // las regiones unidas
-                    ObjectIdCollection ids = AcFunctions.GetPlinesFromRegion(regionMain);
-                    dissolveIds.Add(uniteId);
-                    dissolveIds.Add(regionMain);
-                    // Hay que eliminar las regiones originales y las polylíneas
-                    AcFunctions.RemoveEntities(dissolveIds);
+                    ObjectIdCollection ids = regionMain != ObjectId.Null ? AcFunctions.GetPlinesFromRegion(regionMain) : null;
+                    // Hay que eliminar las regiones originales y las polylíneas; without a rebuilt
+                    // polyline every original polygon is kept
+                    if (ids != null && ids.Count > 0)
+                    {
+                        unitedIds.Add(uniteId);
+                        AcFunctions.RemoveEntities(unitedIds);
+                    }
+                    AcFunctions.RemoveEntity(regionMain);
                 }
             }
             catch (Exception ex)
