@@ -107,6 +107,13 @@ namespace Parcels.forms
                 LblMsg.Text = AppModule.Translate("ORIGINAL_GEOMETRY_LABEL_LAYER_REQUIRED", "The layer for the original geometry labels is required");
                 return;
             }
+            // The key handler only filters key presses, so the box may be empty or hold a lone
+            // separator; it is checked before the project is touched.
+            if (!double.TryParse(TxtScaleFactor.Text.Trim(), out double scaleFactor) || scaleFactor <= 0)
+            {
+                LblMsg.Text = AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number greater than zero");
+                return;
+            }
             if (AProject == null)
             {
                 // A new project is created only after every required field passes, so a failed
@@ -127,8 +134,7 @@ namespace Parcels.forms
             }
             AProject.Author = TxtAuthor.Text.Trim();
             AProject.City = TxtCity.Text.Trim();
-            // Convert.ToDouble throws on empty text; the key handler only filters key presses.
-            AProject.ScaleFactor = Convert.ToDouble(TxtScaleFactor.Text.Trim());
+            AProject.ScaleFactor = scaleFactor;
             AProject.Description = TxtDescription.Text.Trim();
             AProject.ProjectName = TxtProjectName.Text.Trim();
             // The cast holds because the check above lets only indexes past the placeholder

@@ -161,6 +161,24 @@ namespace Parcels.Tests
         }
 
         [Fact]
+        public void EditCurrentProject_EmptyScale_KeepsTheDialogOpenAndTheProjectUnchanged()
+        {
+            Ui.Run(() =>
+            {
+                Plugin.Ready();
+                Plugin.NewDrawing();
+                string file = Plugin.NewProject();
+                Ui.Answer(Ui.FillAndOk(("TxtProjectName", "Edited"), ("TxtAuthor", "Eva"), ("TxtScaleFactor", "")));
+                new AppEntry().PRCEditCurrentProject();
+                // The refused dialog was closed by the harness with its message; nothing was stored.
+                Assert.Single(Ui.Unanswered);
+                Assert.Contains(AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number greater than zero"), Ui.Unanswered[0]);
+                Assert.NotEqual("Eva", AppModule.CurrentPlgProject.Author);
+                Assert.NotEqual("Eva", Params(file)["PROJECT_AUTHOR"]);
+            });
+        }
+
+        [Fact]
         public void CommandsNeedingAProject_WithoutOne_OnlyReportIt()
         {
             Ui.Run(() =>
