@@ -540,25 +540,24 @@ namespace Parcels.classes
                         
                         acEntity.Layer = pline.Layer;
                         acEntity.TextString = "";
-                        // XData values are read as "KEY=value" text, and only the part between the
-                        // first and second '=' is used. A value is tested for "ID" before "LABEL",
-                        // so one holding both is read as an id. A LABEL entry replaces the empty
-                        // TextString set just above.
+                        // XData values are read as "KEY=value" text: an entry starting "ID=" gives
+                        // the id when its value is a whole number, and a LABEL entry gives all the
+                        // text after its first '=', replacing the empty TextString set just above.
                         List<Teigha.DatabaseServices.TypedValue> typedvalues = GetXData(AppModule.AppName, objectId);
                         if (typedvalues != null)
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -590,16 +589,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -624,16 +623,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -670,16 +669,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -724,16 +723,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -783,16 +782,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -861,16 +860,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -898,16 +897,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -930,16 +929,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }

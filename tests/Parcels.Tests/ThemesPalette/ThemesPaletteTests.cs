@@ -336,6 +336,18 @@ namespace Parcels.Tests
             });
         }
 
+        [Fact]
+        public void StartProcess_ParcelLabelHoldingID_IsReadAsALabel()
+        {
+            Ui.Run(() =>
+            {
+                Setup(2);
+                Rows("UPDATE ORIGINAL_POLYGONS SET LABEL_STRING = 'SIDE 1' WHERE ORIGINAL_POLYGON_ID = 1");
+                Click("BtStartProcess");
+                Assert.Equal("P2|SIDE 1", Rows("SELECT ORIGINAL_LABEL_STRING FROM RESULTS_GEOMETRY ORDER BY 1"));
+            });
+        }
+
         [Theory]
         [InlineData(1)]
         [InlineData(2)]
