@@ -32,20 +32,23 @@ namespace Parcels.classes
         /// <returns>   An int : 'id' </returns>
         public int AddTranslation(string code, string value)
         {
-            // Returns -1 when code or value is null or whitespace. Otherwise returns Count + 1
-            // (e.g. 5 with four entries), even when the code already exists and nothing is added.
+            // Returns -1 when code or value is null or whitespace, or when the code already exists
+            // and nothing is added. Otherwise returns one more than the highest id in use, so after a
+            // removal a new entry never shares its id with a remaining one.
             var id = -1;
 
             if (!string.IsNullOrWhiteSpace(code))
                 if (!string.IsNullOrWhiteSpace(value))
                 {
-                    id = this.Translations.Count + 1;
+                    id = _translations.Count == 0 ? 1 : _translations.Max(x => x.id) + 1;
                     var newTrans = new Translation(code, value, id);
                     // Codes are compared exactly and case-sensitively.
                     var exist = _translations.Any(x => x.code == newTrans.code);
 
                     if (!exist)
                         _translations.Add(newTrans);
+                    else
+                        id = -1;
                 }
 
             return id;
@@ -119,7 +122,7 @@ namespace Parcels.classes
         public void ResumeIds()
         {
             // Renumbers the entries 0, 1, 2… in list order. After this, ids start at 0, while
-            // AddTranslation numbers from Count + 1.
+            // AddTranslation numbers from the highest id + 1.
             for(var i=0; i< _translations.Count; i++)
             {
                 _translations[i] = new Translation(_translations[i].code, _translations[i].value, i);
