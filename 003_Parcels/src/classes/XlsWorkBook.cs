@@ -209,18 +209,19 @@ namespace Parcels.classes
             }
         }
 
-        public void AddWSFromDataset(DataSet dataSet)
+        public IXLWorksheet AddWSFromDataset(DataSet dataSet)
         {
             try
             {
                 // Only the first table is exported, always to a sheet named "Hoja1", so a second
                 // call on the same workbook clashes with that name. A null or empty data set also
-                // ends in the message box.
-                this.Workbook.Worksheets.Add(dataSet.Tables[0], "Hoja1");
+                // ends in the message box, and null comes back as from AddWSFromDataTable.
+                return this.Workbook.Worksheets.Add(dataSet.Tables[0], "Hoja1");
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, @"Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
             }
         }
 
@@ -258,9 +259,8 @@ namespace Parcels.classes
         /// <returns>   The work sheet. </returns>
         public IXLWorksheet GetWorkSheet(int index)
         {
-            // Treats index as one-based: it keeps the last sheet whose zero-based position is
-            // below index. With three sheets, 2 gives the second sheet, 5 gives the third, and 0
-            // or less gives null.
+            // Treats index as one-based: it keeps the sheet whose zero-based position is index - 1.
+            // With three sheets, 2 gives the second sheet, and 0 or less, or 4 and more, give null.
             try
             {
                 IXLWorksheet workSheet = null;
@@ -268,7 +268,7 @@ namespace Parcels.classes
                 int i = 0;
                 foreach (var xw in this.Workbook.Worksheets)
                 {
-                    if (i < index)
+                    if (i == index - 1)
                         workSheet = xw;
 
                     ++i;
