@@ -508,25 +508,24 @@ namespace Parcels.classes
                         
                         acEntity.Layer = pline.Layer;
                         acEntity.TextString = "";
-                        // XData values are read as "KEY=value" text, and only the part between the
-                        // first and second '=' is used. A value is tested for "ID" before "LABEL",
-                        // so one holding both is read as an id. A LABEL entry replaces the empty
-                        // TextString set just above.
+                        // XData values are read as "KEY=value" text: an entry starting "ID=" gives
+                        // the id when its value is a whole number, and a LABEL entry gives all the
+                        // text after its first '=', replacing the empty TextString set just above.
                         List<Teigha.DatabaseServices.TypedValue> typedvalues = GetXData(AppModule.AppName, objectId);
                         if (typedvalues != null)
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -558,16 +557,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -592,16 +591,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -638,16 +637,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -692,16 +691,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -751,16 +750,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -829,16 +828,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -866,16 +865,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
@@ -898,16 +897,16 @@ namespace Parcels.classes
                         {
                             foreach (Teigha.DatabaseServices.TypedValue tv in typedvalues)
                             {
-                                if (tv.Value.ToString().Contains("ID"))
+                                if (tv.Value.ToString().StartsWith("ID="))
                                 {
                                     //Get Id from extended data
                                     string[] a = tv.Value.ToString().Split(new char[] { '=' });
-                                    acEntity.DatabaseId = Convert.ToInt32(a[1]);
+                                    if (int.TryParse(a[1], out int xId)) acEntity.DatabaseId = xId;
                                 }
                                 else if (tv.Value.ToString().Contains("LABEL"))
                                 {
                                     //Get label from extended data
-                                    string[] a = tv.Value.ToString().Split(new char[] { '=' });
+                                    string[] a = tv.Value.ToString().Split(new char[] { '=' }, 2);
                                     acEntity.TextString = a[1];
                                 }
                             }
