@@ -109,9 +109,9 @@ namespace Parcels.forms
             }
             // The key handler only filters key presses, so the box may be empty or hold a lone
             // separator; it is checked before the project is touched.
-            if (!double.TryParse(TxtScaleFactor.Text.Trim(), out double scaleFactor) || scaleFactor <= 0)
+            if (!double.TryParse(TxtScaleFactor.Text.Trim(), out double scaleFactor))
             {
-                LblMsg.Text = AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number greater than zero");
+                LblMsg.Text = AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number");
                 return;
             }
             if (AProject == null)

@@ -176,7 +176,7 @@ namespace Parcels.Tests
                 new AppEntry().PRCEditCurrentProject();
                 // The refused dialog was closed by the harness with its message; nothing was stored.
                 Assert.Single(Ui.Unanswered);
-                Assert.Contains(AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number greater than zero"), Ui.Unanswered[0]);
+                Assert.Contains(AppModule.Translate("GEOM_SCALE_REQUIRED", "The scale factor must be a number"), Ui.Unanswered[0]);
                 Assert.NotEqual("Eva", AppModule.CurrentPlgProject.Author);
                 Assert.NotEqual("Eva", Params(file)["PROJECT_AUTHOR"]);
             });
