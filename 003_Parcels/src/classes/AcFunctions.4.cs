@@ -350,9 +350,9 @@ namespace Parcels.classes
                                     }
                                     else if (iPts.Count == 1)
                                     {
-                                        // One crossing: when the start is not inside, the end is
-                                        // taken as the inside one without a test, and the arc is
-                                        // cut at the crossing's angle.
+                                        // One crossing: the end that tests inside is joined to the
+                                        // crossing along the arc, the start tested first. If
+                                        // neither end tests inside, nothing is kept.
                                         if (IsPointInside(PolygonId, nArc.StartPoint, true))
                                         {
                                             ObjectId cobjId = AcFunctions.AddArc(nArc.Center, nArc.Radius, nArc.StartAngle, AngleFromXAxis(nArc.Center, iPts[0]), true, AppModule.AppSettings.TempLayer, Color.FromColorIndex(ColorMethod.ByAci, 7));
@@ -362,7 +362,7 @@ namespace Parcels.classes
                                                 segments.Add(apline);
                                             }
                                         }
-                                        else
+                                        else if (IsPointInside(PolygonId, nArc.EndPoint, true))
                                         {
                                             ObjectId cobjId = AcFunctions.AddArc(nArc.Center, nArc.Radius, AngleFromXAxis(nArc.Center, iPts[0]), nArc.EndAngle, true, AppModule.AppSettings.TempLayer, Color.FromColorIndex(ColorMethod.ByAci, 7));
                                             if (cobjId != ObjectId.Null)

@@ -506,6 +506,22 @@ namespace Parcels.Tests
         }
 
         [Fact]
+        public void StartProcess_KeepsNothingOfAnArcThatOnlyTouchesAParcel()
+        {
+            Ui.Run(() =>
+            {
+                Setup(1, capture: false);
+                // A semicircle from (2,13) to (8,13) through (5,10): it touches the top of P1 there, its ends outside.
+                ObjectId arc = AcFunctions.AddPolyline(new Point3dCollection { new Point3d(2, 13, 0), new Point3d(8, 13, 0) }, new List<double> { 1, 0 }, false, true, "IN");
+                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
+                Plugin.Input(Handle(arc));
+                Click("BtLoadGeometry");
+                Click("BtStartProcess");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM RESULTS_GEOMETRY"));
+            });
+        }
+
+        [Fact]
         public void EditGeometry_EnterAtThePointPromptKeepsTheLabelPosition()
         {
             Ui.Run(() =>
