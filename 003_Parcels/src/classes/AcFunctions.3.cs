@@ -29,20 +29,20 @@ namespace Parcels.classes
             Point2d ptMiddle = pt1 + (pt2 - pt1) / 2.0;
             // Bulge is the tangent of a quarter of the included angle, so a zero bulge makes this
             // distance infinite. Callers should pass straight segments another way.
-            double dist = Math.Abs((pt2 - pt1).Length / (2.0 * bulge)); // ' Distance de ptMiddle au centre
+            double dist = (pt2 - pt1).Length * (1.0 - bulge * bulge) / (4.0 * bulge); // ' Distance de ptMiddle au centre, à gauche de pt1->pt2 si positive
             Vector2d v1 = pt2 - pt1;
             double lineAngle = v1.Angle;
-            // Sweep is 4·atan(|bulge|). For example, bulge 1 gives 4·π/4 = π, a half circle. Bulge
-            // 0.5 gives about 1.855 rad.
-            double sweepAngle = Math.Atan(Math.Abs(bulge)) * 4.0;
-            Point2d centerPt = ptMiddle + new Vector2d(-dist * Math.Sin(sweepAngle / 2.0), dist * Math.Cos(sweepAngle / 2.0)).RotateBy(lineAngle / 2.0);
+            // Sweep is 4·atan(bulge), negative for a clockwise bulge. For example, bulge 1 gives
+            // 4·π/4 = π, a half circle. Bulge 0.5 gives about 1.855 rad.
+            double sweepAngle = Math.Atan(bulge) * 4.0;
+            Point2d centerPt = ptMiddle + new Vector2d(0.0, dist).RotateBy(lineAngle);
             // The centre is placed at Z = 0 in the world XY plane, whatever the source elevation.
             Point3d centerOfArc = new Point3d(centerPt.X, centerPt.Y, 0.0);
-            double radius = dist * Math.Abs(bulge);
-            // Only the size of the bulge is used here and above, so a negative bulge gives the
-            // same arc as the positive one. The Arc runs counterclockwise from the lower angle to
-            // the higher one.
-            return new Arc(centerOfArc, radius, lineAngle - sweepAngle / 2.0, lineAngle + sweepAngle / 2.0);
+            double radius = (pt2 - pt1).Length * (1.0 + bulge * bulge) / (4.0 * Math.Abs(bulge));
+            // The Arc runs counterclockwise from vertex to nextPoint for a positive bulge. A
+            // negative bulge sweeps clockwise, so its Arc runs from nextPoint back to vertex.
+            double startAngle = (pt1 - centerPt).Angle;
+            return bulge > 0 ? new Arc(centerOfArc, radius, startAngle, startAngle + sweepAngle) : new Arc(centerOfArc, radius, startAngle + sweepAngle, startAngle);
         }
 
         public static List<AcEntity> GetSegmentsFromPolyline(ObjectId PlineId)
