@@ -64,7 +64,8 @@ namespace Parcels.classes
                     {
                         // By principle First entity have same as start point so no grab coordinates
                         // Entity name can be ARC  or LINE
-                        for (int i = line.NumberOfVertices - 1, j = 0; j < i; j++)
+                        // A closed polyline also gives its closing segment, from the last vertex back to the first
+                        for (int i = line.Closed ? line.NumberOfVertices : line.NumberOfVertices - 1, j = 0; j < i; j++)
                         {
                             Point3d pt = line.GetPoint3dAt(j);
 
