@@ -374,11 +374,12 @@ namespace Parcels.classes
                                     }
                                     else
                                     {
-                                        // Crossings are ordered by straight-line distance from the
-                                        // arc's start. The chord length 2r·sin(θ/2) grows with the
-                                        // swept angle θ only up to 180 degrees, so this order
-                                        // follows the arc only while it sweeps no more than that.
-                                        spts = SortPointsByDistance(nArc.StartPoint, iPts);
+                                        // Crossings are ordered by their angle about the centre,
+                                        // counterclockwise as the arc runs, counted from the point
+                                        // of the circle opposite the arc's middle, so the order
+                                        // follows the arc whatever its sweep and a crossing at
+                                        // either end stays at that end.
+                                        spts = iPts.Cast<Point3d>().OrderBy(pt => (AngleFromXAxis(nArc.Center, pt) - nArc.StartAngle + 3 * Math.PI - nArc.TotalAngle / 2) % (2 * Math.PI)).ToList();
                                         if (iPts.Count == 2)
                                         {
                                             if (IsPointInside(PolygonId, nArc.StartPoint, true) && IsPointInside(PolygonId, nArc.EndPoint, true))
