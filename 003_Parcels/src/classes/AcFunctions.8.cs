@@ -454,6 +454,8 @@ namespace Parcels.classes
                                 mainRegion.BooleanOperation(BooleanOperationType.BoolIntersect, intersRegion);
                                 break;
                         }   
+                        // The operation leaves the other region empty, so it is erased.
+                        intersRegion.Erase();
                     }
 
                     acTrans.Commit();
@@ -500,7 +502,8 @@ namespace Parcels.classes
         }
 
         /// <summary>
-        /// Converts a region's outlines into closed polylines in model space. It returns their ids,
+        /// Converts a region's outlines into closed polylines in model space; an outline that is
+        /// already a closed curve (a circle or an ellipse) is added as it is. It returns their ids,
         /// an empty collection if RegId is not a region, or null on error. All exception types are
         /// caught here.
         /// </summary>
@@ -531,11 +534,11 @@ namespace Parcels.classes
                         btr.UpgradeOpen();
                         foreach (Entity ent in curveColl) //The segments must be joined in a Polyline
                         {
-                            Polyline pl = (Polyline)ent;
-                            pl.Closed = true; //Always closed; to open ==> change Closed property
-                            btr.AppendEntity(pl);
-                            regIDs.Add(pl.ObjectId);
-                            trans.AddNewlyCreatedDBObject(pl, true);
+                            if (ent is Polyline pl)
+                                pl.Closed = true; //Always closed; to open ==> change Closed property
+                            btr.AppendEntity(ent);
+                            regIDs.Add(ent.ObjectId);
+                            trans.AddNewlyCreatedDBObject(ent, true);
                         }
                     }
                     trans.Commit();
@@ -609,9 +612,9 @@ namespace Parcels.classes
                         pLine.SetPropertiesFrom(reg);
 
                         // The first curve is taken in its own direction, start to end, so its
-                        // bulge is never negated.
+                        // bulge is negated only for an arc with a negative normal Z, as below.
                         pLine.AddVertexAt(pLine.NumberOfVertices, startCurve.StartPoint.Convert2d(plane),
-                            BulgeFromCurve(startCurve, false), 0.0, 0.0);
+                            BulgeFromCurve(startCurve, startCurve is Arc startArc && startArc.Normal.Z < 0), 0.0, 0.0);
                         pLine.AddVertexAt(pLine.NumberOfVertices, startCurve.EndPoint.Convert2d(plane), 0.0, 0.0, 0.0);
 
                         regColl.Remove(startCurve);
@@ -648,12 +651,11 @@ namespace Parcels.classes
                                     }
 
                                     // A curve matched at its end point is walked backwards, so the
-                                    // bulge is negated. This overrides the normal test, so a
-                                    // reversed arc with a negative normal is still negated only
-                                    // once.
+                                    // bulge is negated once more: for a reversed arc with a
+                                    // negative normal the two negations cancel.
                                     if (cv.EndPoint.IsEqualTo(lastPt, AppModule.AppTolerance))
                                     {
-                                        mycase = 1.0;
+                                        mycase = 1.0 - mycase;
                                     }
 
                                     double blg = BulgeFromCurve(cv, mycase == 1);
@@ -696,9 +698,9 @@ namespace Parcels.classes
                     // added to the same output.
                     if (lpOpen > 0 && regColl.Count > 0)
                     {
-                        foreach (DBObject ent in regColl)
+                        for (int i = 0; i < regColl.Count; i++)
                         {
-                            Region reg2 = ent as Region;
+                            Region reg2 = regColl[i] as Region;
                             if (reg2 == null) continue;
 
                             DBObjectCollection colPl = PolylineFromRegion(reg2);
@@ -707,7 +709,10 @@ namespace Parcels.classes
                                 outColl.Add(newEnt);
                             }
 
+                            // The region was removed at index i, so i is stepped back and the next
+                            // element is not skipped.
                             regColl.Remove(reg2);
+                            i--;
                             reg2.Dispose();
                         }
                     }
