@@ -959,6 +959,7 @@ namespace Parcels.classes
                         {
                             //Close Polylines
                             var PolyS1 = tr.GetObject(PlineIdS1, OpenMode.ForRead) as Teigha.DatabaseServices.Polyline;
+                            PolyS1.UpgradeOpen();
                             if (!DoExtend)
                             {
                                 // The bulge at the last vertex would apply to the bridge segment
@@ -967,7 +968,6 @@ namespace Parcels.classes
                                 PolyS1.SetBulgeAt(PolyS1.NumberOfVertices - 1, 0);
                             }
                             var PolyS2 = tr.GetObject(PlineIdS2, OpenMode.ForRead) as Teigha.DatabaseServices.Polyline;
-                            PolyS1.UpgradeOpen();
                             // Adding the far end of side 2 as a new vertex makes side 1 end
                             // exactly where side 2 ends. That shared endpoint is what JoinEntity
                             // needs. Closing then adds the segment between the two start points.
@@ -1018,6 +1018,9 @@ namespace Parcels.classes
                             ids.Add(Poly1.ObjectId);
                         }
                     }
+                    // The extended copy was only the base for the offsets and is not in the
+                    // database, so it is disposed here.
+                    if (Poly2 != pPoly) Poly2.Dispose();
                     // Without Commit every appended and erased entity is rolled back when the
                     // transaction is disposed.
                     tr.Commit();
