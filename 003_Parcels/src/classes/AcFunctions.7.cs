@@ -139,8 +139,8 @@ namespace Parcels.classes
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
-                    // Get the entity object
-                    Entity? ent = tr.GetObject(objId, OpenMode.ForRead) as Entity;
+                    // Get the entity object; an erased one is opened too, so it can be told apart
+                    Entity? ent = tr.GetObject(objId, OpenMode.ForRead, true) as Entity;
 
                     // Return if entity exist
                     if (ent != null)
@@ -415,7 +415,8 @@ namespace Parcels.classes
                     // OnBothOperands only counts crossings that lie on the polyline and also
                     // within the one-unit probe. An edge further than one unit from the centre is
                     // therefore never hit.
-                    pl.IntersectWith(new Line(ToPoint3D(c1), ToPoint3D(c2)), Intersect.OnBothOperands,
+                    using (Line probe = new Line(ToPoint3D(c1), ToPoint3D(c2)))
+                        pl.IntersectWith(probe, Intersect.OnBothOperands,
                                         intersections, IntPtr.Zero, IntPtr.Zero);
 
                     if (intersections.Count > 0)
