@@ -300,6 +300,8 @@ namespace Parcels.classes
                         }
 
                     }
+                    // No entity gave a box: there is nothing to bound.
+                    if (!first) return false;
 
 
                 }
@@ -345,6 +347,7 @@ namespace Parcels.classes
                         // The temporary line is never added to the database; its bounds order the
                         // two corners, so pMin and pMax may be given in either order.
                         Extents3d ext = new Extents3d(line.Bounds.Value.MinPoint, line.Bounds.Value.MaxPoint);
+                        line.Dispose();
 
                         // Calculate the ratio between the width and height of the current view.
                         double viewRatio = (double)view.Width / view.Height;
@@ -706,6 +709,7 @@ namespace Parcels.classes
                             rb.Add(xDataValue);
                         }
                         dbObj.XData = rb;
+                        rb.Dispose();
                     }
                     myT.Commit();
                 }
@@ -745,6 +749,7 @@ namespace Parcels.classes
                     {
                         mRes.Add(val);
                     }
+                    rb.Dispose();
 
                 }
                 return mRes;
@@ -783,7 +788,8 @@ namespace Parcels.classes
                             dbObj.UpgradeOpen();
                             // A buffer holding only the application name removes the data stored
                             // under that name.
-                            dbObj.XData = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, AppName));
+                            using (ResultBuffer rbApp = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, AppName)))
+                                dbObj.XData = rbApp;
                             rb.Dispose();
                         }
                     }
