@@ -637,7 +637,6 @@ namespace Parcels.classes
             if (doc == null)
                 return -1;
 
-            Database db = doc.Database;
             Editor ed = doc.Editor;
 
             try 

@@ -86,7 +86,6 @@ namespace Parcels.classes
             {
                 return null;
             }
-            Database db = doc.Database;
             try
             {
                 var pPtOpts = new PromptPointOptions(prompt) { AllowArbitraryInput = true, AllowNone = true };
