@@ -29,6 +29,15 @@ namespace Parcels.Tests
 
         private static void Choose(int type) => Combo.SelectedItem = Combo.Items.OfType<Theme>().First(t => t.GeomType == type);
         private static string Handle(ObjectId id) => id.Handle.ToString();
+
+        // Loads the picked entities as the theme's geometry (manual selection).
+        private static void LoadPicked(params ObjectId[] ids)
+        {
+            Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
+            Plugin.Input(string.Join(" ", ids.Select(Handle)));
+            Click("BtLoadGeometry");
+        }
+
         private static string Xlsx() => Path.Combine(Path.GetTempPath(), "themes_" + Guid.NewGuid().ToString("N") + ".xlsx");
         private static string Cell(ClosedXML.Excel.IXLWorksheet ws, int row, int col) => Convert.ToString(ws.Cell(row, col).Value, CultureInfo.InvariantCulture);
         private static Point2d ViewCenter() => Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor.GetCurrentView().CenterPoint;
@@ -165,9 +174,7 @@ namespace Parcels.Tests
                 Assert.Equal("2 5 0 0|15 5 0 1", Rows("SELECT X, Y, BULGE, ORDER_LIST FROM THEMES_POINTS ORDER BY ORDER_LIST"));
 
                 // Manual: the closed rectangle is no linear object.
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input(Handle(other) + " " + Handle(input["zone"]));
-                Click("BtLoadGeometry");
+                LoadPicked(other, input["zone"]);
                 Assert.Empty(Ui.Unanswered);
                 Assert.Equal("1 13|2 10", Rows("SELECT GEOM_ID, LENGHT FROM THEMES_GEOMETRY ORDER BY GEOM_ID"));
                 Assert.Equal(2, Geoms.Rows.Count);
@@ -459,9 +466,7 @@ namespace Parcels.Tests
                 // One more geometry of each kind inside P2; the manual capture keeps the theme's kind.
                 ObjectId[] more = { AcFunctions.AddLine(new Point3d(12, 8, 0), new Point3d(18, 8, 0), true, "IN"), AcFunctions.AddPoint(new Point3d(18, 2, 0), true, "IN"),
                     AcFunctions.AddPolyline(new Point3dCollection { new Point3d(16, 1, 0), new Point3d(18, 1, 0), new Point3d(18, 3, 0), new Point3d(16, 3, 0) }, new List<double> { 0, 0, 0, 0 }, true, true, "IN") };
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input(string.Join(" ", more.Select(Handle)));
-                Click("BtLoadGeometry");
+                LoadPicked(more);
                 Click("BtStartProcess");
                 string file = Xlsx(), grid = null;
                 Ui.Answer(f =>
@@ -494,9 +499,7 @@ namespace Parcels.Tests
             {
                 Setup(1, capture: false);
                 ObjectId arc = AcFunctions.AddArc(new Point3d(15, 5, 0), 3, 0, Math.PI / 2, true, "IN");
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input(Handle(arc));
-                Click("BtLoadGeometry");
+                LoadPicked(arc);
                 Assert.Equal("18 5 0.4142|15 8 0", Rows("SELECT ROUND(X, 6), ROUND(Y, 6), ROUND(BULGE, 4) FROM THEMES_POINTS ORDER BY ORDER_LIST"));
             });
         }
@@ -509,9 +512,7 @@ namespace Parcels.Tests
                 Setup(1, capture: false);
                 // A semicircle from (12,8) to (12,2) through (9,5): both ends in P2, its middle in P1.
                 ObjectId arc = AcFunctions.AddPolyline(new Point3dCollection { new Point3d(12, 8, 0), new Point3d(12, 2, 0) }, new List<double> { 1, 0 }, false, true, "IN");
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input(Handle(arc));
-                Click("BtLoadGeometry");
+                LoadPicked(arc);
                 Click("BtStartProcess");
                 Assert.Equal("P1 1 5.046|P2 2 4.378", Rows("SELECT ORIGINAL_LABEL_STRING, COUNT(*), ROUND(SUM(LENGHT), 3) FROM RESULTS_GEOMETRY GROUP BY 1 ORDER BY 1"));
             });
@@ -525,9 +526,7 @@ namespace Parcels.Tests
                 Setup(1, capture: false);
                 // A semicircle from (2,13) to (8,13) through (5,10): it touches the top of P1 there, its ends outside.
                 ObjectId arc = AcFunctions.AddPolyline(new Point3dCollection { new Point3d(2, 13, 0), new Point3d(8, 13, 0) }, new List<double> { 1, 0 }, false, true, "IN");
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input(Handle(arc));
-                Click("BtLoadGeometry");
+                LoadPicked(arc);
                 Click("BtStartProcess");
                 Assert.Equal(0, Count("SELECT COUNT(*) FROM RESULTS_GEOMETRY"));
             });
@@ -630,9 +629,7 @@ namespace Parcels.Tests
                 Click("BtLoadGeometry");
                 Assert.Equal(AppModule.Translate("LEAST_ONE_OBJECT_TYPE"), msg);
 
-                Ui.Answer(Ui.FillAndOk(("ChkManualSelection", true)));
-                Plugin.Input("");
-                Click("BtLoadGeometry");
+                LoadPicked();
                 Assert.Equal(0, Count("SELECT COUNT(*) FROM THEMES_GEOMETRY"));
             });
         }
