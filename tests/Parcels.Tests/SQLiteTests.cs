@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Parcels.Tests
 {
-    // Jobs of the SQLite helper library (001_ClsSQLiteDB).
+    // Jobs of the SQLite helper library (ClsSQLiteDB).
     public class SQLiteTests : IDisposable
     {
         private readonly string file = Path.Combine(Path.GetTempPath(), "clssqlite_" + Guid.NewGuid().ToString("N") + ".db");
