@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Parcels.Tests
 {
-    // Jobs of the licence-file library (002_DraneVik). Test licences hold no valid key and are
+    // Jobs of the licence-file library (DraneVik). Test licences hold no valid key and are
     // written to the temp folder, never next to the plug-in.
     public class DraneVikTests
     {
