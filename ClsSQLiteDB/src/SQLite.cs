@@ -240,14 +240,14 @@ namespace ClsSQLiteDB
         public int GetMaxFromTable(string TblName, string FldName, bool PlusOne, ref string ErrMsg)
         {
             string StrMsg = "";
-            SQLiteDataReader OleReader;
+            SQLiteDataReader sReader;
             int intNumRows = 0;
             int intResult = 0;
 
             // primero tenemos que validar si hay reg en la tabla TbLName
             // si hay reg regresamos la función 1
             string strSQL = "SELECT COUNT(*) FROM " + TblName;
-            OleReader = this.GetReader(strSQL, ref intNumRows, ref StrMsg);
+            sReader = this.GetReader(strSQL, ref intNumRows, ref StrMsg);
             if (intNumRows == -1)
             {
                 ErrMsg = StrMsg;
@@ -267,10 +267,10 @@ namespace ClsSQLiteDB
 
             if (intNumRows != 0)
             {
-                OleReader.Read();
-                object count = OleReader[0];
+                sReader.Read();
+                object count = sReader[0];
                 // The first reader is closed before any return and before the second query is issued.
-                OleReader.Close();
+                sReader.Close();
                 if (count == null)
                 {
                     if (PlusOne)
@@ -299,7 +299,7 @@ namespace ClsSQLiteDB
             StrMsg = "";
 
             strSQL = "SELECT MAX (" + FldName + ") FROM " + TblName;
-            OleReader = this.GetReader(strSQL, ref intNumRows, ref StrMsg);
+            sReader = this.GetReader(strSQL, ref intNumRows, ref StrMsg);
             if (intNumRows == -1)
             {
                 ErrMsg = StrMsg;
@@ -311,11 +311,11 @@ namespace ClsSQLiteDB
             }
             else
             {
-                OleReader.Read();
+                sReader.Read();
                 // A column holding only NULL values has no maximum: it counts as 0, as an empty
                 // table does. A value too large for an int overflows and throws.
-                intResult = OleReader[0] is DBNull ? 0 : Convert.ToInt32(OleReader[0]);
-                OleReader.Close();
+                intResult = sReader[0] is DBNull ? 0 : Convert.ToInt32(sReader[0]);
+                sReader.Close();
             }
 
             if (PlusOne)
