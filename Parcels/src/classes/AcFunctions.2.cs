@@ -36,7 +36,6 @@ namespace Parcels.classes
                 return false;
 
             Database acCurDb = doc.Database;
-            Boolean plClosed;
 
             try
             {
@@ -47,8 +46,7 @@ namespace Parcels.classes
                     Polyline pline = plobj as Polyline;
                     if (pline != null)
                     {
-                        plClosed = pline.Closed;
-                        return plClosed;
+                        return pline.Closed;
                     }
                     else { return false; }
 
@@ -931,8 +929,7 @@ namespace Parcels.classes
             // Parsing uses the current culture, so the decimal separator follows system settings.
             // Leading and trailing white space and thousands separators are accepted. Null or
             // empty input returns false.
-            bool retNum = double.TryParse(s, out double num);
-            return retNum;
+            return double.TryParse(s, out double num);
         }
 
     }

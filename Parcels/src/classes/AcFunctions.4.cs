@@ -592,8 +592,7 @@ namespace Parcels.classes
             // in either order.
             pointDistances.Sort((pd1, pd2) => pd1.Distance.CompareTo(pd2.Distance));
 
-            List<Point3d> sortedPoints = pointDistances.Select(pd => pd.Point).ToList();
-            return sortedPoints;
+            return pointDistances.Select(pd => pd.Point).ToList();
         }
         /// <summary>
         /// Returns the points where the two entities meet, counting only points on both of them,

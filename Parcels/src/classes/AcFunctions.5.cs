@@ -33,8 +33,7 @@ namespace Parcels.classes
                 if (objColor.ShowDialog() == DialogResult.OK)
                 {
                     Teigha.Colors.Color myColor = objColor.Color;
-                    short resultColor = myColor.ColorIndex;
-                    return resultColor;
+                    return myColor.ColorIndex;
                 }
                 else {
                     return InitialColor;
@@ -350,7 +349,7 @@ namespace Parcels.classes
                         line.Dispose();
 
                         // Calculate the ratio between the width and height of the current view.
-                        double viewRatio = (double)view.Width / view.Height;
+                        double viewRatio = view.Width / view.Height;
                         // This transforms the extents of the supplied vector limits according to the current orientation.
                         matWCS2DCS = matWCS2DCS.Inverse();
                         ext.TransformBy(matWCS2DCS);
@@ -402,7 +401,7 @@ namespace Parcels.classes
                         matWCS2DCS = Matrix3d.Displacement(view.Target - Point3d.Origin) * matWCS2DCS;
                         matWCS2DCS = Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target) * matWCS2DCS;
                         // Calculate the ratio between the width and height of the current view.
-                        double viewRatio = (double)view.Width / view.Height;
+                        double viewRatio = view.Width / view.Height;
                         matWCS2DCS = matWCS2DCS.Inverse();
                         double width = view.Width;
                         double height = view.Height;
@@ -546,7 +545,7 @@ namespace Parcels.classes
                 {
 
                     SelectionSet selectionSet = result.Value;
-                    ObjectId[] objIds = selectionSet.GetObjectIds().ToList().ToArray();
+                    ObjectId[] objIds = selectionSet.GetObjectIds();
 
                     foreach (ObjectId objId in objIds)
                     {

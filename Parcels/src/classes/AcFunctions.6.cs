@@ -117,7 +117,7 @@ namespace Parcels.classes
                     {
                         if (oLayers.Has(LayerName))
                         {
-                            if ((oLayers[LayerName].GetObject(OpenMode.ForRead, false, true) as LayerTableRecord) is LayerTableRecord lay && null != lay)
+                            if (oLayers[LayerName].GetObject(OpenMode.ForRead, false, true) is LayerTableRecord lay && null != lay)
                             {
                                 return lay.ObjectId;
                             }
@@ -189,7 +189,7 @@ namespace Parcels.classes
                         // the layer exists
                         foreach (ObjectId o in oLayers)
                         {
-                            if ((tr.GetObject(o, OpenMode.ForRead, false, true) as LayerTableRecord) is LayerTableRecord oLayer && null != oLayer)
+                            if (tr.GetObject(o, OpenMode.ForRead, false, true) is LayerTableRecord oLayer && null != oLayer)
                             {
                                 // Names are compared trimmed and upper-cased. The loop keeps
                                 // running after a match, so the id of the last matching record
@@ -237,7 +237,7 @@ namespace Parcels.classes
                     {
                         foreach (ObjectId oId in oLayers)
                         {
-                            if ((tr.GetObject(oId, OpenMode.ForWrite, false, true) as LayerTableRecord) is LayerTableRecord oLayer && null != oLayer)
+                            if (tr.GetObject(oId, OpenMode.ForWrite, false, true) is LayerTableRecord oLayer && null != oLayer)
                             {
                                 if (oLayer.Name.Trim().ToUpper() == LayerName.Trim().ToUpper())
                                 {
@@ -301,7 +301,7 @@ namespace Parcels.classes
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
                     // Open the current layer record
-                    if ((tr.GetObject(db.Clayer, OpenMode.ForRead, false, true) as LayerTableRecord) is LayerTableRecord oLayer && null != oLayer)
+                    if (tr.GetObject(db.Clayer, OpenMode.ForRead, false, true) is LayerTableRecord oLayer && null != oLayer)
                     {
                         return oLayer.Name;
                     }
@@ -337,7 +337,7 @@ namespace Parcels.classes
                     if (null == oLayers)
                         return;
 
-                    if ((tr.GetObject(oLayers[LayerName], OpenMode.ForWrite, false, true) as LayerTableRecord) is LayerTableRecord layer && null != layer)
+                    if (tr.GetObject(oLayers[LayerName], OpenMode.ForWrite, false, true) is LayerTableRecord layer && null != layer)
                     {
                         // The current layer cannot be frozen, so the frozen and locked flags are
                         // only changed on other layers. On/off applies to every layer, including
@@ -382,7 +382,7 @@ namespace Parcels.classes
                     if (null == oLayers)
                         return false;
 
-                    if ((tr.GetObject(oLayers[LayerName], OpenMode.ForWrite, false, true) as LayerTableRecord) is LayerTableRecord layer && null != layer)
+                    if (tr.GetObject(oLayers[LayerName], OpenMode.ForWrite, false, true) is LayerTableRecord layer && null != layer)
                     {
                         IsCurrent = db.Clayer == oLayers[LayerName];
                         isFrozen = layer.IsFrozen;
@@ -465,7 +465,7 @@ namespace Parcels.classes
                         {
                             if (oLTypes.Has(LTypeName))
                             {
-                                if ((tr.GetObject(oLayers[LayerName], OpenMode.ForWrite) as LayerTableRecord) is LayerTableRecord layer && null != layer)
+                                if (tr.GetObject(oLayers[LayerName], OpenMode.ForWrite) is LayerTableRecord layer && null != layer)
                                 {
                                     layer.LinetypeObjectId = oLTypes[LTypeName];
 
@@ -500,9 +500,9 @@ namespace Parcels.classes
             try
             {
                 // Filtering by layer name
-                TypedValue[] ftrModelSpace = new TypedValue[1] { new TypedValue((int)DxfCode.LayerName, LayerName) };
+                TypedValue[] ftrLayer = new TypedValue[1] { new TypedValue((int)DxfCode.LayerName, LayerName) };
                 // The selection matches the layer name of each object in the whole drawing.
-                SelectionFilter flt = new SelectionFilter(ftrModelSpace);
+                SelectionFilter flt = new SelectionFilter(ftrLayer);
 
                 // Get the entire drawing
                 PromptSelectionResult psr = ed.SelectAll(flt);
@@ -522,7 +522,7 @@ namespace Parcels.classes
                                 // The fourth argument forces the open on locked layers, so objects
                                 // on a locked layer are erased too. Objects that are already
                                 // erased are skipped.
-                                if ((tr.GetObject(ids[nCnt], OpenMode.ForWrite, false, true) as Entity) is Entity ent && null != ent)
+                                if (tr.GetObject(ids[nCnt], OpenMode.ForWrite, false, true) is Entity ent && null != ent)
                                 {
                                     if (!ent.IsErased)
                                     {
@@ -642,8 +642,8 @@ namespace Parcels.classes
             try 
             {
                 // Filtering by layer name
-                TypedValue[] ftrModelSpace = new TypedValue[1] { new TypedValue((int)DxfCode.LayerName, LayerName) };
-                SelectionFilter flt = new SelectionFilter(ftrModelSpace);
+                TypedValue[] ftrLayer = new TypedValue[1] { new TypedValue((int)DxfCode.LayerName, LayerName) };
+                SelectionFilter flt = new SelectionFilter(ftrLayer);
 
                 // Get the entire drawing
                 PromptSelectionResult psr = ed.SelectAll(flt);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Windows.Forms;
 
-using uiEvents = System.Drawing.Point;
 using System.Drawing;
 
 using acaddoc = Bricscad.ApplicationServices.Document;
@@ -12,7 +11,6 @@ using acadGe = Teigha.Geometry;
 using acadRt = Teigha.Runtime;
 using acadBrx = Bricscad.Runtime;
 using acadColor = Teigha.Colors;
-using acadInterop = Teigha.Colors;
 using acadWnd = Bricscad.Windows;
 using System.Reflection;
 using System.Diagnostics.Eventing.Reader;
@@ -49,7 +47,7 @@ namespace Parcels.classes {
           // loops, the other regions are not appended.
           acadDb.Region rgn = (acadDb.Region)regions[0];
           // Colour index 256 is ByLayer, so the region takes its colour from its layer.
-          rgn.Color = acadInterop.Color.FromColorIndex(acadInterop.ColorMethod.ByAci, 256);
+          rgn.Color = acadColor.Color.FromColorIndex(acadColor.ColorMethod.ByAci, 256);
           btr.AppendEntity(rgn);
           rgnId = rgn.ObjectId;
           ts.AddNewlyCreatedDBObject(rgn, true);
@@ -235,7 +233,7 @@ namespace Parcels.classes {
           // 255 is opaque: 0 gives 255, 50 gives 12750/100 = 127, and 100 gives 0. Values outside
           // 0 to 100 make Convert.ToByte throw OverflowException, and the catch below does not
           // handle that type.
-          byte nTransparence = (byte)Convert.ToByte((255 * (100 - transparency)) / 100);
+          byte nTransparence = Convert.ToByte((255 * (100 - transparency)) / 100);
           hatch.Transparency = new acadColor.Transparency(nTransparence);
           if (!string.IsNullOrEmpty(LayerName)) {
             // A layer name that ExistLayer does not resolve is ignored, not created. The entity
@@ -495,7 +493,7 @@ namespace Parcels.classes {
       string TextString, acadGe.Point3d InsertionPoint,
       double TextHeight = 0.25, acadDb.AttachmentPoint justify = acadDb.AttachmentPoint.MiddleCenter,
       double Rotation = 0, string StyleName = null,
-      acadInterop.Color BackFillColor = null, // specify to use background fill
+      acadColor.Color BackFillColor = null, // specify to use background fill
       bool InModelSpace = true,
       string LayerName = null, acadColor.Color EntityColor = null, string EntityLType = null,
       acadDb.LineWeight LineWeight = acadDb.LineWeight.LineWeight000) {
