@@ -738,9 +738,9 @@ namespace Parcels.classes
                 {
                     string err = string.Empty;
                     double Width = frm.OffsetWidth;
-                    double Enclose = frm.OffsetEndsPline;
+                    double extendDist = frm.OffsetEndsPline;
                     string layer = frm.LayerForOffsets;
-                    bool OpponeWidth = frm.BufferClossed;
+                    bool closed = frm.BufferClossed;
                     bool bilateral = frm.DoubleSide;
 
                     // Selecciona la referencia de entrada
@@ -759,7 +759,7 @@ namespace Parcels.classes
                             }
 
                             // Generar el buffer o linea paralela
-                            ObjectIdCollection ids = AcFunctions.AddOffsetPolyline(id, Width, bilateral, out err, OpponeWidth, Enclose);
+                            ObjectIdCollection ids = AcFunctions.AddOffsetPolyline(id, Width, bilateral, out err, closed, extendDist);
                             // A null result is reported with err, and the loop goes on to the next
                             // selection.
                             if (ids == null) AcFunctions.PrompMsg("Error: " + err, true, true);

@@ -1001,11 +1001,11 @@ namespace Parcels.controls
                         ObjectIdCollection PlinesToMove = AcFunctions.GetPlinesFromRegion(RegionIntersection);
                         if (PlinesToMove != null && PlinesToMove.Count > 0)
                         {
-                            foreach (ObjectId DataRow in PlinesToMove)
+                            foreach (ObjectId plineId in PlinesToMove)
                             {
-                                IdsToTrim.Add(DataRow);
+                                IdsToTrim.Add(plineId);
 
-                                AcFunctions.SetObjLayer(AppModule.AppSettings.InterferencesLayer, DataRow, out sErro);
+                                AcFunctions.SetObjLayer(AppModule.AppSettings.InterferencesLayer, plineId, out sErro);
                             }
                         }
                         AcFunctions.RemoveEntity(PlineRegion2);
@@ -1354,8 +1354,7 @@ namespace Parcels.controls
                         {
                             // The handle is resolved in the current drawing. ShowSelectedErrors
                             // warns when the id is null or the entity erased.
-                            ObjectId Id = AcFunctions.HandleToObjectId(issue.Handle);
-                            issue.ObjErrorId = Id;
+                            issue.ObjErrorId = AcFunctions.HandleToObjectId(issue.Handle);
                             LstErrorsDetected.Items.Add(issue);
                         }
                         AcFunctions.PrompMsg(AppModule.Translate("FILE_LOADED", "File loaded") + ": " + Path.GetFileName(ofDialog.FileName));

@@ -69,11 +69,11 @@ namespace Parcels.forms
         private void TxtNumber_KeyPress(object sender, KeyPressEventArgs e)
         {
             TextBox aTextBox = sender as TextBox;
-            string textnoPoint = aTextBox.Text, textWithPoint = aTextBox.Text;
-            e.Handled = AppModule.OnlyNumbers(e.KeyChar.ToString(), true, ref textnoPoint);
-            if (textnoPoint != textWithPoint)
+            string newText = aTextBox.Text, oldText = aTextBox.Text;
+            e.Handled = AppModule.OnlyNumbers(e.KeyChar.ToString(), true, ref newText);
+            if (newText != oldText)
             {
-                aTextBox.Text = textnoPoint;
+                aTextBox.Text = newText;
                 aTextBox.SelectionStart = aTextBox.Text.Length;
             }
         }

@@ -62,9 +62,9 @@ namespace Parcels.forms
         {
             LstProjectTypes.Items.Clear();
             
-            foreach (string fileType in AppModule.AppSettings.ProjectTypes)
+            foreach (string projectType in AppModule.AppSettings.ProjectTypes)
             {
-                LstProjectTypes.Items.Add(fileType);
+                LstProjectTypes.Items.Add(projectType);
             }
         }
 

@@ -230,13 +230,13 @@ namespace Parcels.forms
         private void TxtScaleFactor_KeyPress(object sender, KeyPressEventArgs e)
         {
             TextBox aTextBox = sender as TextBox;
-            string textnoPoint = aTextBox.Text, textWithPoint = aTextBox.Text;
-            e.Handled = AppModule.OnlyNumbers(e.KeyChar.ToString(), true, ref textnoPoint);
+            string newText = aTextBox.Text, oldText = aTextBox.Text;
+            e.Handled = AppModule.OnlyNumbers(e.KeyChar.ToString(), true, ref newText);
             // The helper may rewrite the text through the ref argument; when it does, the box is
             // replaced and the caret moved to the end.
-            if (textnoPoint != textWithPoint)
+            if (newText != oldText)
             {
-                aTextBox.Text = textnoPoint;
+                aTextBox.Text = newText;
                 aTextBox.SelectionStart = aTextBox.Text.Length;
             }
         }
