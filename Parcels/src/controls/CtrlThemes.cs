@@ -1356,7 +1356,7 @@ namespace Parcels.controls
                         row.Cells["PERIMETER"].Value = newPerimeter;
                         row.Cells["LENGHT"].Value = newLenght;
 
-                        bool uId = false;
+                        bool pickedIsDrawn = false;
                         // newObjId can be Null here only for punctual themes: linear and polygonal
                         // themes already returned when no entity was picked. Then only the drawn
                         // entities for this row are removed before the redraw.
@@ -1374,12 +1374,12 @@ namespace Parcels.controls
                                 // what DrawSelectedGeometry rebuilds from the database.
                                 if (item.Equals(newObjId))
                                 {
-                                    uId = true;
+                                    pickedIsDrawn = true;
                                     break;
                                 }
                             }
                             AcFunctions.RemoveEntities(ids);
-                            if (!uId)
+                            if (!pickedIsDrawn)
                                 AcFunctions.RemoveEntity(newObjId);
                         }
 
@@ -1573,8 +1573,8 @@ namespace Parcels.controls
                             workBook.SetCellValue(vertexSheet, 1, 7, "ORDER_LIST"); workBook.SetColumnType(vertexSheet, 7, XLDataType.Number);
 
                             //Configures autofilter in both sheets
-                            ((IXLRangeBase)workBook.GetWorkSheet(mainSheet)).SetAutoFilter(true);
-                            ((IXLRangeBase)workBook.GetWorkSheet(vertexSheet)).SetAutoFilter(true);
+                            workBook.GetWorkSheet(mainSheet).SetAutoFilter(true);
+                            workBook.GetWorkSheet(vertexSheet).SetAutoFilter(true);
 
                             int opResult = 0;
                             string msgError = string.Empty;
@@ -1941,9 +1941,8 @@ namespace Parcels.controls
                             if (plId != ObjectId.Null)
                             {
                                 //Append the temporal parcel for process
-                                ObjectIdCollection tmpIdss = new ObjectIdCollection();
-                                tmpIdss.Add(plId);
-                                ObjectIdCollection tmpIds = tmpIdss;
+                                ObjectIdCollection tmpIds = new ObjectIdCollection();
+                                tmpIds.Add(plId);
                                 // The temporary parcel polyline and its label carry ID, LABEL and
                                 // TEMP=YES in XData. ProcessByLines, ProcessByPolygons and
                                 // ProcessByPoints read DatabaseId and TextString back from these
@@ -1960,9 +1959,8 @@ namespace Parcels.controls
                                 ObjectId dbId = AcFunctions.AddDbText(dr["LABEL_STRING"].ToString(), labPt, AppModule.CurrentPlgProject.HeightTextsLabels, 0, AttachmentPoint.MiddleCenter,
                                     null, true, AppModule.AppSettings.TempLayer, null, null);
 
-                                ObjectIdCollection tmpIdLabelss = new ObjectIdCollection();
-                                tmpIdLabelss.Add(dbId);
-                                ObjectIdCollection tmpIdLabel = tmpIdLabelss;
+                                ObjectIdCollection tmpIdLabel = new ObjectIdCollection();
+                                tmpIdLabel.Add(dbId);
 
                                 AcFunctions.SetXData(AppModule.AppName, tmpIdLabel, typefValues);
                             }
@@ -2265,8 +2263,8 @@ namespace Parcels.controls
                     // For punctual rows DrawRow returns the label text id, not the circle id, so
                     // the containment test below uses that entity's InsertionPoint.
                     AcEntity tmpGeom = AcFunctions.GetEntityFromObjectId(plId);
-                    Point3d pMin = tmpGeom.InsertionPoint;
-                    tmpGeom.Vertex = new List<Point3d> { pMin };
+                    Point3d insPoint = tmpGeom.InsertionPoint;
+                    tmpGeom.Vertex = new List<Point3d> { insPoint };
                     tmpGeom.Bulges = new List<double> { 0 };
                     int lnId = Convert.ToInt32(row.Cells["GEOM_ID"].Value);
                     string lnLabel = row.Cells["LABEL_STRING"].Value.ToString();
@@ -2279,7 +2277,7 @@ namespace Parcels.controls
                         string labelParcel = plTemp.TextString;
 
                         //Check if the point is into perimeter
-                        if(AcFunctions.IsPointInside(plIdTemp, pMin, false))
+                        if(AcFunctions.IsPointInside(plIdTemp, insPoint, false))
                         {
                             //Add segment in results
                             string msgError = "";
